@@ -1,0 +1,112 @@
+using System;
+using Dalnerix.RegDecoder;
+using System.Windows.Forms;
+
+namespace Dalnerix.Builder
+{
+    /// <summary>
+    /// Wraps a single CommentControl in a one-tab panel and mirrors its Results as its own.
+    /// </summary>
+    public class CommentMiniTab : BuilderBase
+    {
+        private System.ComponentModel.Container components;
+        private System.Windows.Forms.TabPage LeftPage;
+        private Dalnerix.Builder.CommentControl other;
+        private System.Windows.Forms.TabControl tabControl1;
+
+        public CommentMiniTab()
+        {
+            this.InitializeComponent();
+            base.Caption = "Comments";
+            base.CursorIndex = 0;
+            // The inner control is reset before the handler is attached so the initial reset does
+            // not raise a change through this panel.
+            this.other.Reset();
+            this.other.ResultsChanged += new BuilderEventHandler(this.Page_ResultsChanged);
+            // Copies the inner results once at start, because no change event has fired yet.
+            this.FormatResults();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (this.components != null))
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void FormatResults()
+        {
+            // Results always equal the inner control's; there is no separate state to keep in
+            // sync.
+            base.Results = this.other.Results;
+        }
+
+        private void InitializeComponent()
+        {
+            this.tabControl1 = new System.Windows.Forms.TabControl();
+            this.LeftPage = new System.Windows.Forms.TabPage();
+            this.other = new Dalnerix.Builder.CommentControl();
+            this.tabControl1.SuspendLayout();
+            this.LeftPage.SuspendLayout();
+            base.SuspendLayout();
+            this.tabControl1.Controls.Add(this.LeftPage);
+            this.tabControl1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tabControl1.Location = new System.Drawing.Point(0, 0);
+            this.tabControl1.Name = "tabControl1";
+            this.tabControl1.SelectedIndex = 0;
+            this.tabControl1.Size = new System.Drawing.Size(301, 278);
+            this.tabControl1.TabIndex = 0;
+            this.LeftPage.Controls.Add(this.other);
+            this.LeftPage.Location = new System.Drawing.Point(4, 0x19);
+            this.LeftPage.Name = "LeftPage";
+            this.LeftPage.Size = new System.Drawing.Size(293, 249);
+            this.LeftPage.TabIndex = 0;
+            this.LeftPage.Text = "Comments";
+            this.other.Caption = "Alternatives or a Comment";
+            this.other.CursorIndex = 0;
+            this.other.Location = new System.Drawing.Point(7, 10);
+            this.other.Name = "other";
+            this.other.Results = "#Comment";
+            this.other.ShowToolTips = true;
+            this.other.Size = new System.Drawing.Size(0x116, 0xe5);
+            this.other.TabIndex = 0;
+            this.other.Type = ResultsType.Regex;
+            base.Controls.Add(this.tabControl1);
+            base.Name = "CommentMiniTab";
+            base.Size = new System.Drawing.Size(301, 278);
+            this.tabControl1.ResumeLayout(false);
+            this.LeftPage.ResumeLayout(false);
+            base.ResumeLayout(false);
+        }
+
+        private void Page_ResultsChanged(object sender, BuilderEventArgs e)
+        {
+            this.FormatResults();
+        }
+
+        public override void Reset()
+        {
+            this.other.Reset();
+        }
+
+        public override void Set(Element element)
+        {
+            this.other.Set(element);
+        }
+
+        public bool ShowMiniTabToolTips
+        {
+            get
+            {
+                return this.other.ShowToolTips;
+            }
+            set
+            {
+                this.other.ShowToolTips = value;
+            }
+        }
+    }
+
+}
