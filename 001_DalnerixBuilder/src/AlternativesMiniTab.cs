@@ -121,7 +121,7 @@ namespace Dalnerix.Builder
 			this.alternatives.ShowToolTips = true;
 			this.alternatives.Size = new System.Drawing.Size(329, 277);
 			this.alternatives.TabIndex = 0;
-			this.alternatives.Type = RegDecoder.ResultsType.Regex;
+			this.alternatives.Type = ResultsType.Regex;
 			// 
 			// RightPage
 			// 
@@ -143,7 +143,7 @@ namespace Dalnerix.Builder
 			this.repetitions.ShowToolTips = true;
 			this.repetitions.Size = new System.Drawing.Size(232, 250);
 			this.repetitions.TabIndex = 0;
-			this.repetitions.Type = RegDecoder.ResultsType.Regex;
+			this.repetitions.Type = ResultsType.Regex;
 			// 
 			// AlternativesMiniTab
 			// 

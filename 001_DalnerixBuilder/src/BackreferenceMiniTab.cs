@@ -105,7 +105,7 @@ namespace Dalnerix.Builder
 			this.backreference.ShowToolTips = true;
 			this.backreference.Size = new System.Drawing.Size(230, 88);
 			this.backreference.TabIndex = 0;
-			this.backreference.Type = RegDecoder.ResultsType.Regex;
+			this.backreference.Type = ResultsType.Regex;
 			// 
 			// RepetitionsPage
 			// 
@@ -126,7 +126,7 @@ namespace Dalnerix.Builder
 			this.repetitions.ShowToolTips = true;
 			this.repetitions.Size = new System.Drawing.Size(230, 250);
 			this.repetitions.TabIndex = 0;
-			this.repetitions.Type = RegDecoder.ResultsType.Regex;
+			this.repetitions.Type = ResultsType.Regex;
 			// 
 			// BackreferenceMiniTab
 			// 

@@ -3,7 +3,6 @@ namespace Dalnerix.Builder
 	using System.Windows.Forms ;
 	using RegDecoder ;
 
-	public enum EditMode { Insert, Edit, InsertBelow, Replace, AddAlternative} ;
 
 	/// <summary>
 	/// Owns one builder control of each kind plus one shared InsertForm. These are reused across
@@ -112,8 +111,8 @@ namespace Dalnerix.Builder
 					Group group = (Group) element;
 					switch (group.Type)
 					{
-						case GroupType.prefixed :
-						case GroupType.simpleGroup :					
+						case GroupType.ModifierMethodGroup :
+						case GroupType.TempModifierMethodGroup :					
 							options.Set (element);
 							ShowInsertForm(options);
 						break;
@@ -121,7 +120,7 @@ namespace Dalnerix.Builder
 							insertForm.InsideBoxText = group.Content.Literal;
 							ShowInsertForm(groups, true, "子表达式(&X):");
 						break;
-						case GroupType.comment :
+						case GroupType.Comment :
 							other.Set (element);
 							ShowInsertForm(other);
 						break;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Dalnerix.RegDecoder;
+using RegDecoder;
 using System.Windows.Forms;
 
 namespace Dalnerix.Builder

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Dalnerix.RegDecoder;
+using RegDecoder;
 using Dalnerix;
 
 namespace Dalnerix.Builder

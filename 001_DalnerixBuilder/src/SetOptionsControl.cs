@@ -6,8 +6,6 @@ namespace Dalnerix.Builder
 	using RegDecoder ;
 	using System.ComponentModel ;
 
-	public delegate void OptionsChangedEventHandler (object sender, EventArgs e) ;
-	public delegate void RebuildAnalyzerEventHandler (object sender, EventArgs e) ;
 
 	/// <summary>
 	/// A row of checkboxes for the RegexOptions flags. It keeps ECMAScript apart from the options

@@ -309,18 +309,18 @@ namespace Dalnerix.Builder{
 			SpecialCharacter ch = (SpecialCharacter)element;
 			int n = 0;
 			switch (ch.CharacterType) {
-				case CharType.Octal:
+				case CharType.octAnyChar:
 					chkOctal.Checked = true;
 					n = Utility.ParseOctal(ch.TheCharacter);
 					if (n == -1) n = 0;
 					break;
-				case CharType.Unicode:
+				case CharType.unicodeHex:
 					chkUnicode.Checked = true;
 					n = Utility.ParseHex(ch.TheCharacter);
 					// Values that fail to parse, or at or above 0x7F, fall back to code 0.
 					if (n == -1 || n >= Utility.ParseHex("7F")) n = 0;
 					break;
-				case CharType.Hexadecimal:
+				case CharType.hexAnyChar:
 					chkHex.Checked = true;
 					n = Utility.ParseHex(ch.TheCharacter);
 					if (n == -1 || n >= Utility.ParseHex("7F")) n = 0;
