@@ -22,8 +22,16 @@ namespace Dalnerix.Tests
 			int next = 0;
 			Exception error = null;
 			var timer = new Timer { Interval = 40 };
+			DateTime deadline = DateTime.Now.AddSeconds(30);
 			timer.Tick += (s, e) =>
 			{
+				// A dialog left open past the deadline is closed, so that a test fails, not hangs.
+				Form stuck = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+				if (DateTime.Now > deadline && stuck != null)
+				{
+					error = error ?? new TimeoutException("dialog left open: " + stuck.Text);
+					stuck.Close();
+				}
 				seen.RemoveWhere(f => !f.Visible);
 				Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal && !seen.Contains(f));
 				if (form == null)
@@ -34,8 +42,13 @@ namespace Dalnerix.Tests
 					form.Close();
 					return;
 				}
-				try { handlers[next++](form); }
-				catch (Exception x) { error = x; form.Close(); }
+				// The handler runs after the tick, so that a box it opens is seen by a later tick.
+				Action<Form> handler = handlers[next++];
+				form.BeginInvoke(new Action(() =>
+				{
+					try { handler(form); }
+					catch (Exception x) { error = x; form.Close(); }
+				}));
 			};
 			timer.Start();
 			try { open(); }
@@ -50,6 +63,16 @@ namespace Dalnerix.Tests
 		{
 			FieldInfo field = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 			return field == null ? box.Text : (string)field.GetValue(box);
+		}
+
+		/// <summary>
+		/// Types a full path into a file dialog and presses its Save or Open button. The dialog must
+		/// start in a real folder (Mono's virtual Desktop folder takes no typed path).
+		/// </summary>
+		public static void ChooseFile(Form dialog, string path)
+		{
+			dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+			((Button)dialog.AcceptButton).PerformClick();
 		}
 
 		/// <summary>Finds a control of the form by its Name, at any depth.</summary>

@@ -69,6 +69,71 @@ namespace SaveAndRestore
 		public bool AddExtraCode = true;
 
 		public bool VistaCompatibilityFlag = true;
+
+		/// <summary>
+		/// Writes every field under the key, one value each: arrays as lists of strings, everything
+		/// else as the invariant text of its type converter.
+		/// </summary>
+		public void Save(string keyName)
+		{
+			using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(keyName))
+			{
+				foreach (System.Reflection.FieldInfo field in GetType().GetFields())
+				{
+					object value = field.GetValue(this);
+					if (field.FieldType.IsArray)
+					{
+						Array array = (Array)value;
+						System.ComponentModel.TypeConverter converter = System.ComponentModel.TypeDescriptor.GetConverter(field.FieldType.GetElementType());
+						string[] texts = new string[array.Length];
+						for (int i = 0; i < array.Length; i++)
+							texts[i] = converter.ConvertToInvariantString(array.GetValue(i));
+						key.SetValue(field.Name, texts, Microsoft.Win32.RegistryValueKind.MultiString);
+					}
+					else
+						key.SetValue(field.Name, System.ComponentModel.TypeDescriptor.GetConverter(field.FieldType).ConvertToInvariantString(value));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Reads the settings saved under the key; a field that is missing or unreadable keeps its
+		/// default.
+		/// </summary>
+		public static RegistrySettings Load(string keyName)
+		{
+			RegistrySettings settings = new RegistrySettings();
+			using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(keyName))
+			{
+				if (key == null)
+					return settings;
+				foreach (System.Reflection.FieldInfo field in settings.GetType().GetFields())
+				{
+					try
+					{
+						object value = key.GetValue(field.Name);
+						if (value == null)
+							continue;
+						if (field.FieldType.IsArray)
+						{
+							string[] texts = (string[])value;
+							Type type = field.FieldType.GetElementType();
+							System.ComponentModel.TypeConverter converter = System.ComponentModel.TypeDescriptor.GetConverter(type);
+							Array array = Array.CreateInstance(type, texts.Length);
+							for (int i = 0; i < texts.Length; i++)
+								array.SetValue(converter.ConvertFromInvariantString(texts[i]), i);
+							field.SetValue(settings, array);
+						}
+						else
+							field.SetValue(settings, System.ComponentModel.TypeDescriptor.GetConverter(field.FieldType).ConvertFromInvariantString((string)value));
+					}
+					catch (Exception)
+					{
+					}
+				}
+			}
+			return settings;
+		}
     }
 
 

@@ -63,6 +63,11 @@ namespace Dalnerix.Expresso
 
 			try 
             {
+				// The trial check: an expired copy that is still unregistered after the register
+				// dialog ends here.
+				Dalnerix.RegistrationForm.Registration registration = new Dalnerix.RegistrationForm.Registration("Expresso");
+				if (registration.CheckExpiration() < TimeSpan.Zero && !registration.IsRegistered())
+					return;
 				main=new MainForm(args);
                 Application.Run(main);
 			} 
