@@ -649,10 +649,7 @@ namespace Dalnerix.Expresso
 			UpdateRecentMenu();
 			for (int i = s.RecentExpressions.Length - 1; i >= 0; i--)
 				AddRecent(s.RecentExpressions[i], i < s.RecentOptions.Length ? s.RecentOptions[i] : RegexOptions.None);
-			lvLibrary.Items.Clear();
-			for (int i = 0; i < s.Expressions.Length; i++)
-				AddLibraryItem(new RegexLibraryItem(i < s.Descriptions.Length ? s.Descriptions[i] : "", s.Expressions[i],
-					i < s.LibraryOptions.Length ? s.LibraryOptions[i] : RegexOptions.None));
+			SetLibrary(s.Descriptions, s.Expressions, s.LibraryOptions);
 			if (s.RecentExpressions.Length > 0)
 			{
 				Expression = s.RecentExpressions[0];
