@@ -16,11 +16,6 @@ namespace Dalnerix.Builder
 		private System.Windows.Forms.NumericUpDown NumberBox;
 		private System.Windows.Forms.RadioButton Named;
 		private System.Windows.Forms.TextBox NameBox;
-		/// <summary>
-		/// Set while Reset and Set load the controls, so that only their final FormatResults
-		/// reports.
-		/// </summary>
-		private bool Quietly;
 
 		public BackreferenceControl()
 		{
@@ -59,7 +54,7 @@ namespace Dalnerix.Builder
 		/// Number 2 gives "\2" and name "word" gives "\k&lt;word&gt;". With neither chosen Results
 		/// stays as it is.
 		/// </summary>
-		private void FormatResults()
+		protected override void FormatResults()
 		{
 			if (Quietly)
 				return;
@@ -180,27 +175,6 @@ namespace Dalnerix.Builder
 		private void NumberBox_ValueChanged(object sender, System.EventArgs e)
 		{
 			Choose(Numbered);
-		}
-
-		/// <summary>
-		/// Checking an unchecked button formats through its handler; otherwise this formats.
-		/// </summary>
-		private void Choose(RadioButton button)
-		{
-			if (!Quietly)
-			{
-				if (button.Checked)
-					FormatResults();
-				else
-					button.Checked = true;
-			}
-		}
-
-		private void Radio_CheckedChanged(object sender, System.EventArgs e)
-		{
-			// Unchecking also raises CheckedChanged; only the newly checked button formats.
-			if (((RadioButton) sender).Checked)
-				FormatResults();
 		}
 
 		public override void Reset()

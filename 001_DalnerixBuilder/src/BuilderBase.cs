@@ -93,6 +93,37 @@ namespace Dalnerix.Builder {
 			OnResultsChanged(Results);
 		}
 		
+		/// <summary>
+		/// Set while Reset and Set load a control that chooses by radio buttons, so that only their
+		/// final FormatResults reports.
+		/// </summary>
+		protected bool Quietly;
+
+		/// <summary>
+		/// Builds Results from the choices of a control that chooses by radio buttons.
+		/// </summary>
+		protected virtual void FormatResults() {
+		}
+
+		/// <summary>
+		/// Typing into a choice's box chooses it: checking an unchecked button formats through its
+		/// handler; otherwise this formats.
+		/// </summary>
+		protected void Choose(RadioButton button) {
+			if (!Quietly) {
+				if (button.Checked)
+					FormatResults();
+				else
+					button.Checked = true;
+			}
+		}
+
+		protected void Radio_CheckedChanged(object sender, System.EventArgs e) {
+			// Unchecking also raises CheckedChanged; only the newly checked button formats.
+			if (((RadioButton) sender).Checked)
+				FormatResults();
+		}
+		
 		#region Properties
 		public string Caption {
 			set {

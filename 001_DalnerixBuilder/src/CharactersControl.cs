@@ -42,11 +42,6 @@ namespace Dalnerix.Builder
 		private System.Windows.Forms.TextBox SubtractedBox;
 		private System.Windows.Forms.RadioButton None;
 		private System.Windows.Forms.CheckBox Negated;
-		/// <summary>
-		/// Set while Reset and Set load the controls, so that only their final FormatResults
-		/// reports.
-		/// </summary>
-		private bool Quietly;
 
 		public CharactersControl()
 		{
@@ -95,7 +90,7 @@ namespace Dalnerix.Builder
 		/// For example Digit gives "\d", or "\D" with Not; Specified "a-z" gives "[a-z]" or
 		/// "[^a-z]"; Subtraction "a-z" less "aeiou" gives "[a-z-[aeiou]]".
 		/// </summary>
-		private void FormatResults()
+		protected override void FormatResults()
 		{
 			if (Quietly)
 				return;
@@ -376,13 +371,6 @@ namespace Dalnerix.Builder
 			Choose(Named);
 		}
 
-		private void Radio_CheckedChanged(object sender, System.EventArgs e)
-		{
-			// Unchecking also raises CheckedChanged; only the newly checked button formats.
-			if (((RadioButton) sender).Checked)
-				FormatResults();
-		}
-
 		private void SpecificBox_TextChanged(object sender, System.EventArgs e)
 		{
 			Choose(Specific);
@@ -396,20 +384,6 @@ namespace Dalnerix.Builder
 		private void SubtractionBox_TextChanged(object sender, System.EventArgs e)
 		{
 			Choose(Subtraction);
-		}
-
-		/// <summary>
-		/// Checking an unchecked button formats through its handler; otherwise this formats.
-		/// </summary>
-		private void Choose(RadioButton button)
-		{
-			if (!Quietly)
-			{
-				if (button.Checked)
-					FormatResults();
-				else
-					button.Checked = true;
-			}
 		}
 
 		public override void Reset()

@@ -25,11 +25,6 @@ namespace Dalnerix.Builder
 		private System.Windows.Forms.TextBox OctalBox;
 		private System.Windows.Forms.RadioButton Unicode;
 		private System.Windows.Forms.TextBox UnicodeBox;
-		/// <summary>
-		/// Set while Reset and Set load the controls, so that only their final FormatResults
-		/// reports.
-		/// </summary>
-		private bool Quietly;
 
 		public SpecialControl()
 		{
@@ -58,7 +53,7 @@ namespace Dalnerix.Builder
 		/// Codes are padded with leading zeros to the length the escape needs, so hex "A" gives
 		/// "\x0A", octal "7" gives "\007" and Unicode "A9" gives "\u00A9".
 		/// </summary>
-		private void FormatResults()
+		protected override void FormatResults()
 		{
 			if (Quietly)
 				return;
@@ -297,27 +292,6 @@ namespace Dalnerix.Builder
 		private void UnicodeBox_TextChanged(object sender, System.EventArgs e)
 		{
 			Choose(Unicode);
-		}
-
-		/// <summary>
-		/// Checking an unchecked button formats through its handler; otherwise this formats.
-		/// </summary>
-		private void Choose(RadioButton button)
-		{
-			if (!Quietly)
-			{
-				if (button.Checked)
-					FormatResults();
-				else
-					button.Checked = true;
-			}
-		}
-
-		private void Radio_CheckedChanged(object sender, System.EventArgs e)
-		{
-			// Unchecking also raises CheckedChanged; only the newly checked button formats.
-			if (((RadioButton) sender).Checked)
-				FormatResults();
 		}
 
 		public override void Reset()

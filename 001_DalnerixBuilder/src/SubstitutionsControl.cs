@@ -23,10 +23,6 @@ namespace Dalnerix.Builder
 		private System.Windows.Forms.RadioButton After;
 		private System.Windows.Forms.RadioButton LastGroup;
 		private System.Windows.Forms.RadioButton Input;
-		/// <summary>
-		/// Set while Reset loads the controls, so that only its final FormatResults reports.
-		/// </summary>
-		private bool Quietly;
 
 		/// <summary>
 		/// Type is left to the page or mini tab that holds this control.
@@ -57,7 +53,7 @@ namespace Dalnerix.Builder
 		/// <summary>
 		/// Group 2 gives "$2" and name "word" gives "${word}"; the others are fixed.
 		/// </summary>
-		private void FormatResults()
+		protected override void FormatResults()
 		{
 			if (Quietly)
 				return;
@@ -269,27 +265,6 @@ namespace Dalnerix.Builder
 		private void NumberBox_ValueChanged(object sender, System.EventArgs e)
 		{
 			Choose(Numbered);
-		}
-
-		/// <summary>
-		/// Checking an unchecked button formats through its handler; otherwise this formats.
-		/// </summary>
-		private void Choose(RadioButton button)
-		{
-			if (!Quietly)
-			{
-				if (button.Checked)
-					FormatResults();
-				else
-					button.Checked = true;
-			}
-		}
-
-		private void Radio_CheckedChanged(object sender, System.EventArgs e)
-		{
-			// Unchecking also raises CheckedChanged; only the newly checked button formats.
-			if (((RadioButton) sender).Checked)
-				FormatResults();
 		}
 
 		public override void Reset()
