@@ -698,10 +698,7 @@ namespace Dalnerix.Expresso
 			s.RecentExpressions = new string[cmbRegex.Items.Count];
 			cmbRegex.Items.CopyTo(s.RecentExpressions, 0);
 			s.RecentOptions = recentOptions.ToArray();
-			RegexLibraryItem[] items = LibraryItems();
-			s.Descriptions = Array.ConvertAll(items, item => item.Description);
-			s.Expressions = Array.ConvertAll(items, item => item.Expression);
-			s.LibraryOptions = Array.ConvertAll(items, item => item.Options);
+			GetLibrary(out s.Descriptions, out s.Expressions, out s.LibraryOptions);
 			CollectTipSettings();
 		}
 
@@ -1036,12 +1033,22 @@ namespace Dalnerix.Expresso
 			row.Tag = item;
 		}
 
-		private RegexLibraryItem[] LibraryItems()
+		/// <summary>
+		/// The library as the settings and the project keep it: three arrays in step.
+		/// </summary>
+		private void GetLibrary(out string[] descriptions, out string[] expressions, out RegexOptions[] libraryOptions)
 		{
-			RegexLibraryItem[] items = new RegexLibraryItem[lvLibrary.Items.Count];
-			for (int i = 0; i < items.Length; i++)
-				items[i] = (RegexLibraryItem)lvLibrary.Items[i].Tag;
-			return items;
+			int count = lvLibrary.Items.Count;
+			descriptions = new string[count];
+			expressions = new string[count];
+			libraryOptions = new RegexOptions[count];
+			for (int i = 0; i < count; i++)
+			{
+				RegexLibraryItem item = (RegexLibraryItem)lvLibrary.Items[i].Tag;
+				descriptions[i] = item.Description;
+				expressions[i] = item.Expression;
+				libraryOptions[i] = item.Options;
+			}
 		}
 
 		private void SetLibrary(string[] descriptions, string[] expressions, RegexOptions[] libraryOptions)
@@ -1231,10 +1238,7 @@ namespace Dalnerix.Expresso
 			p.Description = settingsForm.Description;
 			p.Verbose = settingsForm.Verbose;
 			p.TargetFileName = settingsForm.TargetFileName;
-			RegexLibraryItem[] items = LibraryItems();
-			p.Descriptions = Array.ConvertAll(items, item => item.Description);
-			p.Expressions = Array.ConvertAll(items, item => item.Expression);
-			p.LibraryOptions = Array.ConvertAll(items, item => item.Options);
+			GetLibrary(out p.Descriptions, out p.Expressions, out p.LibraryOptions);
 			try
 			{
 				using (FileStream stream = File.Create(fileName))
