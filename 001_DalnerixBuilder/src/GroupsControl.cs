@@ -645,7 +645,7 @@ namespace Dalnerix.Builder
 					Name2.Text = group.Name2;
 				}
 				// is this a named group?
-				else if (group.Type == GroupType.Named)
+				else if (group.Type == GroupType.Named || group.Type == GroupType.SingleQuoted)
 				{
 					// set the type
 					Named.Checked = true;

@@ -369,6 +369,13 @@ namespace Dalnerix.Builder
                 Within.Checked = true;
                     ContentsBox.Text = g.Content.Literal;
 					}
+				else {
+					// Until has no handler, so the mode is shown and the result formatted here.
+					Until.Checked = true;
+					OptionBox.Enabled = true;
+					ContentsBox.Enabled = false;
+					FormatResult();
+				}
 				}
 			
 		}

@@ -22,6 +22,7 @@ namespace Dalnerix.Builder {
         private ToolStripMenuItem mnGroups;
         private ToolStripMenuItem mnOptions;
         private ToolStripMenuItem mnPosition;
+        private ToolStripMenuItem mnRepetitions;
         private ToolStripMenuItem mnSelect;
         private ToolStripMenuItem mnSelectAll;
         private ToolStripMenuItem mnSpecial;
@@ -101,6 +102,7 @@ namespace Dalnerix.Builder {
 			this.mnCharacters = new System.Windows.Forms.ToolStripMenuItem();
 			this.mnSpecial = new System.Windows.Forms.ToolStripMenuItem();
 			this.mnPosition = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnRepetitions = new System.Windows.Forms.ToolStripMenuItem();
 			this.mnGroups = new System.Windows.Forms.ToolStripMenuItem();
 			this.mnOptions = new System.Windows.Forms.ToolStripMenuItem();
 			this.mnBackreference = new System.Windows.Forms.ToolStripMenuItem();
@@ -268,6 +270,7 @@ namespace Dalnerix.Builder {
             this.mnCharacters,
             this.mnSpecial,
             this.mnPosition,
+            this.mnRepetitions,
             this.mnGroups,
             this.mnOptions,
             this.mnBackreference,
@@ -305,6 +308,14 @@ namespace Dalnerix.Builder {
 			this.mnPosition.Tag = "P";
 			this.mnPosition.Text = "指定位置(&P) ...";
 			this.mnPosition.Click += new System.EventHandler(this.mnBuilderControl_Click);
+			// 
+			// mnRepetitions
+			// 
+			this.mnRepetitions.Name = "mnRepetitions";
+			this.mnRepetitions.Size = new System.Drawing.Size(162, 22);
+			this.mnRepetitions.Tag = "R";
+			this.mnRepetitions.Text = "重复(&R)...";
+			this.mnRepetitions.Click += new System.EventHandler(this.mnBuilderControl_Click);
 			// 
 			// mnGroups
 			// 

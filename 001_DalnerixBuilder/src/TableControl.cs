@@ -317,13 +317,14 @@ namespace Dalnerix.Builder{
 				case CharType.unicodeHex:
 					chkUnicode.Checked = true;
 					n = Utility.ParseHex(ch.TheCharacter);
-					// Values that fail to parse, or at or above 0x7F, fall back to code 0.
-					if (n == -1 || n >= Utility.ParseHex("7F")) n = 0;
+					// Values that fail to parse, or above 0x7F, fall back to code 0.
+					if (n == -1 || n > Utility.ParseHex("7F")) n = 0;
 					break;
+				case CharType.bellAlarm:
 				case CharType.hexAnyChar:
 					chkHex.Checked = true;
 					n = Utility.ParseHex(ch.TheCharacter);
-					if (n == -1 || n >= Utility.ParseHex("7F")) n = 0;
+					if (n == -1 || n > Utility.ParseHex("7F")) n = 0;
 					break;
 				default:
 					break;

@@ -353,6 +353,27 @@ namespace Dalnerix.Tests
 		}
 
 		[Fact]
+		public void Edit_ThenOkUnchanged_GivesTheSameElement()
+		{
+			// regex, node, text after OK (in the builder's own spelling)
+			var cases = new[]
+			{
+				Tuple.Create(@"x(?i)y", 1, @"x(?i-)y"),
+				Tuple.Create(@"(?'word'\w+)", 0, @"(?<word>\w+)"),
+				Tuple.Create(@"a\ab", 1, @"a\x07b"),
+				Tuple.Create(@"a\x7Fb", 1, @"a\x7Fb"),
+			};
+			using (var d = new Designer())
+				foreach (var c in cases)
+				{
+					d.Type(c.Item1);
+					d.Select(c.Item2);
+					d.Menu("mnEdit", Ok);
+					Assert.Equal(c.Item3, d.Text);
+				}
+		}
+
+		[Fact]
 		public void TreeMenus_CutCopyPasteDeleteEncloseInsertAndReplace()
 		{
 			using (var d = new Designer())
