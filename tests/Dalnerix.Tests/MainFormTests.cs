@@ -158,6 +158,15 @@ namespace Dalnerix.Tests
 			Assert.Equal(@"(?<word>[a-z]+)(\d)+", form.Expression);
 			Assert.True(options.IgnoreCase);
 			Assert.False(options.Multiline);
+			// Run again, the chosen entry stays in the box and goes first, with its options.
+			Click(form, "btnRunMatch");
+			Click(form, "btnRunMatch");
+			Assert.Equal("2 matches", Get<Label>(form, "lblMatchCount").Text);
+			Assert.Equal(@"(?<word>[a-z]+)(\d)+", form.Expression);
+			Assert.Equal(new object[] { @"(?<word>[a-z]+)(\d)+", "[a-z]" }, regex.Items.Cast<object>());
+			regex.SelectedIndex = 1;
+			regex.SelectedIndex = 0;
+			Assert.True(options.IgnoreCase);
 		}
 
 		[Fact]

@@ -84,6 +84,8 @@ namespace Dalnerix.Expresso
 		private System.Windows.Forms.ComboBox cmbRegex;
 		private System.Windows.Forms.GroupBox grpReplace;
 		private System.Windows.Forms.TextBox txtReplace;
+		private System.Windows.Forms.ContextMenuStrip replaceMenu;
+		private System.Windows.Forms.ToolStripMenuItem mnInsertSubstitution;
 		private System.Windows.Forms.GroupBox grpInput;
 		private System.Windows.Forms.TextBox txtInput;
 		private System.Windows.Forms.GroupBox grpResults;
@@ -210,6 +212,8 @@ namespace Dalnerix.Expresso
 			this.cmbRegex = new System.Windows.Forms.ComboBox();
 			this.grpReplace = new System.Windows.Forms.GroupBox();
 			this.txtReplace = new System.Windows.Forms.TextBox();
+			this.replaceMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
+			this.mnInsertSubstitution = new System.Windows.Forms.ToolStripMenuItem();
 			this.grpInput = new System.Windows.Forms.GroupBox();
 			this.txtInput = new System.Windows.Forms.TextBox();
 			this.grpResults = new System.Windows.Forms.GroupBox();
@@ -448,12 +452,18 @@ namespace Dalnerix.Expresso
 			this.grpReplace.Name = "grpReplace";
 			this.grpReplace.Text = "Replacement String";
 			this.txtReplace.AcceptsReturn = true;
+			this.txtReplace.ContextMenuStrip = this.replaceMenu;
 			this.txtReplace.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.txtReplace.HideSelection = false;
 			this.txtReplace.Multiline = true;
 			this.txtReplace.Name = "txtReplace";
 			this.txtReplace.ScrollBars = System.Windows.Forms.ScrollBars.Both;
 			this.toolTip.SetToolTip(this.txtReplace, "Text that replaces each match: $1, ${name}, $& and so on stand for parts of it");
+			this.replaceMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.mnInsertSubstitution });
+			this.replaceMenu.Name = "replaceMenu";
+			this.mnInsertSubstitution.Name = "mnInsertSubstitution";
+			this.mnInsertSubstitution.Text = "Insert &Substitution...";
+			this.mnInsertSubstitution.Click += new System.EventHandler(this.mnInsertSubstitution_Click);
 			// 
 			// grpInput
 			// 
@@ -824,6 +834,8 @@ namespace Dalnerix.Expresso
 		private void AddRecent(string expression, RegexOptions regexOptions)
 		{
 			int index = cmbRegex.Items.IndexOf(expression);
+			// Removing the selected item empties the box's text: the regex box must not follow.
+			cmbRegex.TextChanged -= new System.EventHandler(this.cmbRegex_TextChanged);
 			if (index >= 0)
 			{
 				cmbRegex.Items.RemoveAt(index);
@@ -836,6 +848,8 @@ namespace Dalnerix.Expresso
 				cmbRegex.Items.RemoveAt(cmbRegex.Items.Count - 1);
 				recentOptions.RemoveAt(recentOptions.Count - 1);
 			}
+			cmbRegex.Text = expression;
+			cmbRegex.TextChanged += new System.EventHandler(this.cmbRegex_TextChanged);
 		}
 
 		private void optionsControl_OptionsChanged(object sender, EventArgs e)
@@ -964,6 +978,13 @@ namespace Dalnerix.Expresso
 		{
 			// The insert dialog's text goes in the way its menu chose (insert, replace, edit...).
 			regexBox.RegexInsert(e.Text, e.CursorIndex);
+		}
+
+		private void mnInsertSubstitution_Click(object sender, EventArgs e)
+		{
+			// The substitutions dialog's OK raises ReplaceInsert: its text goes in at the caret.
+			regexBox.builderMenuHandler.Mode = EditMode.Insert;
+			regexBox.builderMenuHandler.MenuClick('U');
 		}
 
 		private void ReplaceInsert(object sender, BuilderEventArgs e)
