@@ -86,6 +86,9 @@ namespace Dalnerix.Expresso
 		private System.Windows.Forms.TextBox txtReplace;
 		private System.Windows.Forms.ContextMenuStrip replaceMenu;
 		private System.Windows.Forms.ToolStripMenuItem mnInsertSubstitution;
+		private System.Windows.Forms.ToolStripMenuItem mnReplaceCut;
+		private System.Windows.Forms.ToolStripMenuItem mnReplaceCopy;
+		private System.Windows.Forms.ToolStripMenuItem mnReplacePaste;
 		private System.Windows.Forms.GroupBox grpInput;
 		private System.Windows.Forms.TextBox txtInput;
 		private System.Windows.Forms.GroupBox grpResults;
@@ -214,6 +217,9 @@ namespace Dalnerix.Expresso
 			this.txtReplace = new System.Windows.Forms.TextBox();
 			this.replaceMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
 			this.mnInsertSubstitution = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnReplaceCut = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnReplaceCopy = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnReplacePaste = new System.Windows.Forms.ToolStripMenuItem();
 			this.grpInput = new System.Windows.Forms.GroupBox();
 			this.txtInput = new System.Windows.Forms.TextBox();
 			this.grpResults = new System.Windows.Forms.GroupBox();
@@ -459,11 +465,21 @@ namespace Dalnerix.Expresso
 			this.txtReplace.Name = "txtReplace";
 			this.txtReplace.ScrollBars = System.Windows.Forms.ScrollBars.Both;
 			this.toolTip.SetToolTip(this.txtReplace, "Text that replaces each match: $1, ${name}, $& and so on stand for parts of it");
-			this.replaceMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.mnInsertSubstitution });
+			this.replaceMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+				this.mnReplaceCut, this.mnReplaceCopy, this.mnReplacePaste, new System.Windows.Forms.ToolStripSeparator(), this.mnInsertSubstitution });
 			this.replaceMenu.Name = "replaceMenu";
 			this.mnInsertSubstitution.Name = "mnInsertSubstitution";
 			this.mnInsertSubstitution.Text = "Insert &Substitution...";
 			this.mnInsertSubstitution.Click += new System.EventHandler(this.mnInsertSubstitution_Click);
+			this.mnReplaceCut.Name = "mnReplaceCut";
+			this.mnReplaceCut.Text = "Cu&t";
+			this.mnReplaceCut.Click += new System.EventHandler(this.mnReplaceEdit_Click);
+			this.mnReplaceCopy.Name = "mnReplaceCopy";
+			this.mnReplaceCopy.Text = "&Copy";
+			this.mnReplaceCopy.Click += new System.EventHandler(this.mnReplaceEdit_Click);
+			this.mnReplacePaste.Name = "mnReplacePaste";
+			this.mnReplacePaste.Text = "&Paste";
+			this.mnReplacePaste.Click += new System.EventHandler(this.mnReplaceEdit_Click);
 			// 
 			// grpInput
 			// 
@@ -985,6 +1001,17 @@ namespace Dalnerix.Expresso
 			// The substitutions dialog's OK raises ReplaceInsert: its text goes in at the caret.
 			regexBox.builderMenuHandler.Mode = EditMode.Insert;
 			regexBox.builderMenuHandler.MenuClick('U');
+		}
+
+		private void mnReplaceEdit_Click(object sender, EventArgs e)
+		{
+			// The box's own menu gives way to this one: it keeps Cut, Copy and Paste.
+			if (sender == mnReplaceCut)
+				txtReplace.Cut();
+			else if (sender == mnReplaceCopy)
+				txtReplace.Copy();
+			else
+				txtReplace.Paste();
 		}
 
 		private void ReplaceInsert(object sender, BuilderEventArgs e)
