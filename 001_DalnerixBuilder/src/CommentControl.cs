@@ -177,6 +177,11 @@ namespace Dalnerix.Builder
 
 		public override void Reset()
 		{
+			// After Clear neither mode is checked; Reset restores the default X-mode.
+			if (!XMode.Checked && !Comment.Checked)
+			{
+				XMode.Checked = true;
+			}
 			FormatResults();
 		}
 

@@ -666,7 +666,7 @@ namespace Dalnerix.Builder
         public string MakeRegex()
         {
             // Built from the last completed parse, so it is null until one succeeds.
-            return sexp.ToString();
+            return sexp == null ? null : sexp.ToString();
         }
 
         public void MakeTree()

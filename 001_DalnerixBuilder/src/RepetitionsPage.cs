@@ -97,7 +97,7 @@ namespace Dalnerix.Builder {
 			this.ElementBox.Name = "ElementBox";
 			this.ElementBox.Size = new System.Drawing.Size(160, 22);
 			this.ElementBox.TabIndex = 15;
-			this.ElementBox.MouseLeave += new System.EventHandler(this.Control_MouseEnter);
+			this.ElementBox.MouseEnter += new System.EventHandler(this.Control_MouseEnter);
 			this.ElementBox.TextChanged += new System.EventHandler(this.Something_Changed);
 			// 
 			// label1
@@ -129,7 +129,7 @@ namespace Dalnerix.Builder {
 			this.Enclose.TabIndex = 18;
 			this.Enclose.Text = "&使用不捕捉组";
 			this.tabToolTip.SetToolTip(this.Enclose, "Check this if you wish to repeat a subexpression");
-			this.Enclose.MouseLeave += new System.EventHandler(this.Control_MouseEnter);
+			this.Enclose.MouseEnter += new System.EventHandler(this.Control_MouseEnter);
 			this.Enclose.CheckedChanged += new System.EventHandler(this.Something_Changed);
 			// 
 			// RepetitionsPage

@@ -264,6 +264,8 @@ namespace Dalnerix.Tests
 		[Fact]
 		public void Tree_FollowsTheBox_AndEditsWordRepeatExampleStepByStep()
 		{
+			// Before any parse has completed there is no expression to give.
+			Assert.Null(new RegexTreeControl().MakeRegex());
 			using (var d = new Designer())
 			{
 				d.Type(@"(?<word>\w+)\s+\k<word>");
