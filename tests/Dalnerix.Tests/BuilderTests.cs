@@ -81,7 +81,7 @@ namespace Dalnerix.Tests
 			got.Clear();
 		}
 
-		// ---- job 1: the builder's tabs ----
+		// ---- the builder's tabs ----
 
 		[Fact]
 		public void BuilderTabs_BuildTheirFragmentAndInsertIt()
@@ -141,7 +141,7 @@ namespace Dalnerix.Tests
 			finally { form.Dispose(); }
 		}
 
-		// ---- job 2: the insert dialog from the menus ----
+		// ---- the insert dialog from the menus ----
 
 		[Fact]
 		public void MenuLetters_OpenTheirMiniTab_AndOkInsertsTheText()
@@ -178,7 +178,7 @@ namespace Dalnerix.Tests
 			});
 		}
 
-		// ---- job 3: the regex box and the analyzer tree ----
+		// ---- the regex box and the analyzer tree ----
 
 		/// <summary>The Design tab's pair, joined both ways; the menu handler's inserts go to the box.</summary>
 		sealed class Designer : IDisposable
@@ -476,7 +476,7 @@ namespace Dalnerix.Tests
 			}
 		}
 
-		// ---- the rules the jobs rest on ----
+		// ---- the rules these features rest on ----
 
 		[Fact]
 		public void GroupsMiniTab_CursorIsInsideTheGroupOrBeforeTheRepetition()

@@ -72,7 +72,7 @@ namespace Dalnerix.Tests
 		public static void ChooseFile(Form dialog, string path)
 		{
 			dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
-			((Button)dialog.AcceptButton).PerformClick();
+			dialog.AcceptButton.PerformClick();
 		}
 
 		/// <summary>Finds a control of the form by its Name, at any depth.</summary>

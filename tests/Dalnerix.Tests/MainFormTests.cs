@@ -14,7 +14,7 @@ using Xunit;
 namespace Dalnerix.Tests
 {
 	/// <summary>
-	/// The program's jobs, through MainForm as the program builds it. Settings go to a key of
+	/// The program's features, through MainForm as the program builds it. Settings go to a key of
 	/// their own, removed before and after each test.
 	/// </summary>
 	public class MainFormTests : IDisposable
@@ -95,7 +95,7 @@ namespace Dalnerix.Tests
 			return tree;
 		}
 
-		// Issue 4, job 1: the trial check runs before the window, and Cancel ends the program.
+		// The trial check runs before the window, and Cancel ends the program.
 		[Fact]
 		public void StartShowsTheExpiredTrialAndEndsOnCancel()
 		{
@@ -128,7 +128,6 @@ namespace Dalnerix.Tests
 			Assert.Equal(new System.Drawing.Point(120, 130), tips.Location);
 		}
 
-		// Issue 4, job 2.
 		[Fact]
 		public void RunMatchListsMatchesGroupsAndCapturesAndKeepsRecentExpressions()
 		{
@@ -187,7 +186,6 @@ namespace Dalnerix.Tests
 			Assert.Equal("1 match", Get<Label>(form, "lblMatchCount").Text);
 		}
 
-		// Issue 4, job 3.
 		[Fact]
 		public void ReplaceAppliesTheReplacementString()
 		{
@@ -198,7 +196,6 @@ namespace Dalnerix.Tests
 			Assert.Equal("home:joe, work:ann", Get<TextBox>(form, "txtOutput").Text);
 		}
 
-		// Issue 4, job 4.
 		[Fact]
 		public void ExportWritesTheLastResults()
 		{
@@ -219,7 +216,6 @@ namespace Dalnerix.Tests
 			Assert.Equal("1x|2x|".Replace("|", Environment.NewLine), File.ReadAllText(txt));
 		}
 
-		// Issue 4, job 5.
 		[Fact]
 		public void ViewChoicesAndTheWindowComeBackAtTheNextStart()
 		{
@@ -249,7 +245,7 @@ namespace Dalnerix.Tests
 			Assert.Equal(2, Get<TabControl>(form, "tabControl").SelectedIndex);
 		}
 
-		// Issue 4, job 6: the code for the current regex, through Tools > Generate Code.
+		// The code for the current regex, through Tools > Generate Code.
 		[Fact]
 		public void GenerateCodeShowsTheCodeForTheCurrentRegex()
 		{
@@ -267,7 +263,6 @@ namespace Dalnerix.Tests
 			Assert.Contains("Any digit, one or more repetitions", code);
 		}
 
-		// Issue 5, job 1.
 		[Fact]
 		public void AnalyzerDescribesTheRegexAndFollowsParsingOptions()
 		{
@@ -282,7 +277,6 @@ namespace Dalnerix.Tests
 			Assert.DoesNotContain("a b", form.MakeAnalyze());
 		}
 
-		// Issue 5, job 2.
 		[Fact]
 		public void BuilderFragmentsLandAtTheCaretAndInTheReplacement()
 		{
@@ -308,30 +302,29 @@ namespace Dalnerix.Tests
 			Assert.Equal("<$&>", form.ReplacementString);
 		}
 
-		// Issue 5, job 3: edit a node through the tree, then undo, in both tabs.
+		// Edit a node through the tree, then undo, in both tabs.
 		[Fact]
 		public void EditingThroughTheTreeChangesTheRegexInBothTabs()
 		{
 			MainForm form = Open();
 			SetRegex(form, @"(a)x", "");
 			RegexTreeControl tree = Get<RegexTreeControl>(form, "regexTree");
-			TreeView nodes = AnalyzerTree(form);
-			nodes.SelectedNode = nodes.Nodes[0];
+			TreeView treeView = AnalyzerTree(form);
+			treeView.SelectedNode = treeView.Nodes[0];
 			Dialogs.Expect(() => tree.TreeContextMenu.Items.Find("mnEdit", false)[0].PerformClick(), d =>
 			{
 				Dialogs.Find<RadioButton>(d, "Noncapturing").Checked = true;
-				((Button)d.AcceptButton).PerformClick();
+				d.AcceptButton.PerformClick();
 			});
 			Assert.Equal("(?:a)x", Get<ComboBox>(form, "cmbRegex").Text);
 			Dialogs.Pump(() => AnalyzerTree(form).Nodes.Count == 2);
-			nodes.SelectedNode = nodes.Nodes[1];
+			treeView.SelectedNode = treeView.Nodes[1];
 			tree.TreeContextMenu.Items.Find("mnDelete", false)[0].PerformClick();
 			Assert.Equal("(?:a)", form.Expression);
 			tree.TreeContextMenu.Items.Find("mnUndo", false)[0].PerformClick();
 			Assert.Equal("(?:a)x", Get<ComboBox>(form, "cmbRegex").Text);
 		}
 
-		// Issue 5, job 4.
 		[Fact]
 		public void BuilderDocksFloatsHidesAndKeepsItsPlace()
 		{
@@ -360,7 +353,6 @@ namespace Dalnerix.Tests
 			Assert.True(Get<ToolStripMenuItem>(form, "mnFloating").Checked);
 		}
 
-		// Issue 6, job 1.
 		[Fact]
 		public void LibraryAddsUpdatesDeletesUsesAndComesBack()
 		{
@@ -395,7 +387,6 @@ namespace Dalnerix.Tests
 			Assert.True(Get<SetOptionsControl>(form, "optionsControl").Multiline);
 		}
 
-		// Issue 6, jobs 2 and 4.
 		[Fact]
 		public void ProjectSavesAndOpensEverythingAndRefusesAnUnreadableFile()
 		{
@@ -404,9 +395,9 @@ namespace Dalnerix.Tests
 			SetRegex(form, @"(\w)\1", "aabb");
 			Get<TextBox>(form, "txtReplace").Text = "<$1>";
 			Get<SetOptionsControl>(form, "optionsControl").Singleline = true;
-			SettingsForm code = Get<SettingsForm>(form, "settingsForm");
-			code.language = Language.VB;
-			code.RegexName = "Doubles";
+			SettingsForm settings = Get<SettingsForm>(form, "settingsForm");
+			settings.language = Language.VB;
+			settings.RegexName = "Doubles";
 			Get<TextBox>(form, "txtLibDescription").Text = "pairs";
 			Click(form, "btnLibAdd");
 			Get<SaveFileDialog>(form, "saveFileDialog").InitialDirectory = dir;
@@ -421,9 +412,9 @@ namespace Dalnerix.Tests
 			Assert.Equal("aabb", Get<TextBox>(form, "txtInput").Text);
 			Assert.Equal("<$1>", form.ReplacementString);
 			Assert.True(Get<SetOptionsControl>(form, "optionsControl").Singleline);
-			code = Get<SettingsForm>(form, "settingsForm");
-			Assert.Equal(Language.VB, code.language);
-			Assert.Equal("Doubles", code.RegexName);
+			settings = Get<SettingsForm>(form, "settingsForm");
+			Assert.Equal(Language.VB, settings.language);
+			Assert.Equal("Doubles", settings.RegexName);
 			Assert.Equal("pairs", Get<ListView>(form, "lvLibrary").Items[0].Text);
 
 			string bad = Path.Combine(dir, "bad.xso");
@@ -435,7 +426,6 @@ namespace Dalnerix.Tests
 			Assert.Equal("Expresso - project.xso", form.Text);
 		}
 
-		// Issue 6, job 3.
 		[Fact]
 		public void RecentProjectsListNewestFirstAndDropStaleEntries()
 		{
