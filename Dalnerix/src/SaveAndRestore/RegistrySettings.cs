@@ -10,8 +10,7 @@ using System.Text.RegularExpressions;
 namespace SaveAndRestore
 {
 	/// <summary>
-	/// Every field has an initializer, so a new instance already holds usable defaults, such as a
-	/// 750 by 700 window at (50, 50).
+	/// A new instance already holds usable defaults, such as a 750 by 700 window at (50, 50).
 	/// </summary>
 	public class RegistrySettings
 	{
@@ -31,7 +30,7 @@ namespace SaveAndRestore
 		public bool WrapRegexBox = false;
 		public bool WrapReplaceBox = false;
 		public bool WrapResultsBox = false;
-		public Font TheFont = new Font("Microsft Sans Serif", 9, FontStyle.Regular);
+		public Font TheFont = new Font("Microsoft Sans Serif", 9, FontStyle.Regular);
 		public bool AutoExpandOnMatch;
 
 		public int TabIndex = 5;
@@ -51,7 +50,7 @@ namespace SaveAndRestore
 		public RegexOptions[] RecentOptions = new RegexOptions[0];
 		public string[] Descriptions = new string[0];
 		public string[] Expressions = new string[0];
-		// libary stored here
+		// library stored here
 		public RegexOptions[] LibraryOptions = new RegexOptions[0];
 		public Point LibraryLocation = new Point(100, 100);
 		public Size LibrarySize = new Size(600, 340);

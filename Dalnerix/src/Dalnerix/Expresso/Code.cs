@@ -9,7 +9,7 @@ namespace Dalnerix.Expresso
 {
 	public class Code
 	{
-		public static string MakeCode(SettingsForm project, RegexOptions options)
+		public static string MakeCode(SettingsForm settingsForm, RegexOptions options)
 		{
 			string Heading;
 			string Prefix;
@@ -24,12 +24,12 @@ namespace Dalnerix.Expresso
 			string AccessModifier;
 			string Name;
 			
-			Language lang=project.language;
-			Name=project.RegexName;			
-			string text=MakeStringLiteral(project.Main.Expression,lang,Comments.DontUse);
+			Language lang=settingsForm.language;
+			Name=settingsForm.RegexName;			
+			string text=MakeStringLiteral(settingsForm.Main.Expression,lang,Comments.DontUse);
 
-			string a;
-			AccessModifier= project.AccessLevel+" ";
+			string memberOperator;
+			AccessModifier= settingsForm.AccessLevel+" ";
 			switch(lang)
 			{
 				case Language.Cpp:
@@ -37,18 +37,18 @@ namespace Dalnerix.Expresso
 					AccessModifier="";
 					break;
 				default:
-					if(project.AccessLevel=="(None)")
+					if(settingsForm.AccessLevel=="(None)")
 						AccessModifier="";
 					break;
 			}
 
 			if(lang==Language.CSharp)
 			{
-				if (project.Static)
+				if (settingsForm.Static)
 					AccessModifier += "static ";
 			}
 
-			Name=project.RegexName;
+			Name=settingsForm.RegexName;
 			if(Name=="")Name="regex";
 			switch(lang)
 			{
@@ -60,7 +60,7 @@ namespace Dalnerix.Expresso
 					Prefix="/// </summary>\r\n"+ AccessModifier+"Regex " + Name + " = new Regex(\r\n      ";
 					OrString= "| ";
 					Postfix=";";
-					a=".";
+					memberOperator=".";
 					EOL=","+ indent;
 					break;
 				case Language.VB:
@@ -71,7 +71,7 @@ namespace Dalnerix.Expresso
 					Prefix="\r\n"+ AccessModifier+"Dim " + Name + " As Regex = New Regex( _\r\n      ";
 					OrString="Or ";
 					Postfix="";
-					a=".";
+					memberOperator=".";
 					EOL=","+ indent;
 					break;
 				case Language.Cpp:
@@ -83,7 +83,7 @@ namespace Dalnerix.Expresso
 					OrString="| ";
 					Postfix=");";
 					EOL=",\r\n    ("+"RegexOptions)"+indent+"(";
-					a="::";
+					memberOperator="::";
 					break;
 				case Language.CppCLR:
 					language="C++/CLI";
@@ -94,7 +94,7 @@ namespace Dalnerix.Expresso
 					OrString="| ";
 					Postfix=");";
 					EOL=",\r\n    ("+"RegexOptions)"+indent+"(";
-					a="::";
+					memberOperator="::";
 					break;
 				default:
 					return "";
@@ -104,43 +104,43 @@ namespace Dalnerix.Expresso
 
 			if( (options & RegexOptions.IgnoreCase) != 0 )
 			{
-				NonDefaultOptions+= OrString + "RegexOptions"+a+"IgnoreCase"+indent;
+				NonDefaultOptions+= OrString + "RegexOptions"+memberOperator+"IgnoreCase"+indent;
 			}
 			if( (options & RegexOptions.Multiline) != 0 )
 			{
-				NonDefaultOptions+= OrString + "RegexOptions"+a+"Multiline"+indent;
+				NonDefaultOptions+= OrString + "RegexOptions"+memberOperator+"Multiline"+indent;
 			}
 			if( (options & RegexOptions.Singleline) != 0 )
 			{
-				NonDefaultOptions+= OrString + "RegexOptions"+a+"Singleline"+indent;
+				NonDefaultOptions+= OrString + "RegexOptions"+memberOperator+"Singleline"+indent;
 			}
 			if( (options & RegexOptions.ExplicitCapture) != 0 )
 			{
-				NonDefaultOptions+= OrString + "RegexOptions"+a+"ExplicitCapture"+indent;
+				NonDefaultOptions+= OrString + "RegexOptions"+memberOperator+"ExplicitCapture"+indent;
 			}
 			if( (options & RegexOptions.ECMAScript) != 0 )
 			{
-				NonDefaultOptions+= OrString + "RegexOptions"+a+"ECMAScript"+indent;
+				NonDefaultOptions+= OrString + "RegexOptions"+memberOperator+"ECMAScript"+indent;
 			}
 			if( (options & RegexOptions.RightToLeft) != 0 )
 			{
-				NonDefaultOptions+= OrString + "RegexOptions"+a+"RightToLeft"+indent;
+				NonDefaultOptions+= OrString + "RegexOptions"+memberOperator+"RightToLeft"+indent;
 			}
 			if( (options & RegexOptions.CultureInvariant) != 0 )
 			{
-				NonDefaultOptions+= OrString + "RegexOptions"+a+"CultureInvariant"+indent;
+				NonDefaultOptions+= OrString + "RegexOptions"+memberOperator+"CultureInvariant"+indent;
 			}
 			if( (options & RegexOptions.IgnorePatternWhitespace) != 0 )
 			{
-				NonDefaultOptions+= OrString + "RegexOptions"+a+"IgnorePatternWhitespace"+indent;
+				NonDefaultOptions+= OrString + "RegexOptions"+memberOperator+"IgnorePatternWhitespace"+indent;
 			}
 			if( (options & RegexOptions.Compiled) != 0 )
 			{
-				NonDefaultOptions+= OrString + "RegexOptions"+a+"Compiled"+indent;
+				NonDefaultOptions+= OrString + "RegexOptions"+memberOperator+"Compiled"+indent;
 			}
 			if( (options) == 0 )
 			{
-				NonDefaultOptions+= "RegexOptions"+a+"None"+indent;
+				NonDefaultOptions+= "RegexOptions"+memberOperator+"None"+indent;
 			}
 			else
 			{
@@ -148,10 +148,10 @@ namespace Dalnerix.Expresso
 
 			}
 
-			description=MakeComments(project.Description,programCommentStart);
-			if (project.Verbose)
+			description=MakeComments(settingsForm.Description,programCommentStart);
+			if (settingsForm.Verbose)
 			{
-				description+=MakeComments("A description of the regular expression:\r\n\r\n"+project.Main.MakeAnalyze(),programCommentStart);
+				description+=MakeComments("A description of the regular expression:\r\n\r\n"+settingsForm.Main.MakeAnalyze(),programCommentStart);
 			}
 			if(description!="")description+=programCommentStart+"\r\n";
 			comments=programCommentStart+"  Regular expression built for " + language
@@ -159,55 +159,55 @@ namespace Dalnerix.Expresso
 				+ "\r\n"+programCommentStart+"  Using Expresso Version: "+ MyVersion()+", http://www.dalnerix.com\r\n"
 				+ description;
 
-			string ExtraCode="";
-			if(project.AddExtraCode||project.Main.ReplacementString!="")
+			string closingParen="";
+			if(settingsForm.AddExtraCode||settingsForm.Main.ReplacementString!="")
 			{
-				string rs;
-				string RS=Name+"Replace";
+				string replaceDeclaration;
+				string replaceName=Name+"Replace";
 				switch(lang)
 				{
 					case Language.CSharp :
 						programCommentStart="//";
-						rs="string "+ RS + " = \r\n      ";
+						replaceDeclaration="string "+ replaceName + " = \r\n      ";
 						Postfix = ";";
-						a=".";
+						memberOperator=".";
 						break;
 					case Language.Cpp  :
-						rs="String* " + RS + " = \r\n      ";
-						ExtraCode=")";
+						replaceDeclaration="String* " + replaceName + " = \r\n      ";
+						closingParen=")";
 						Postfix = ";";
-						a="->";
+						memberOperator="->";
 						break;
 					case Language.CppCLR :
-						rs="String^ " + RS + " = \r\n      ";
-						ExtraCode=")";
+						replaceDeclaration="String^ " + replaceName + " = \r\n      ";
+						closingParen=")";
 						Postfix = ";";
-						a="->";
+						memberOperator="->";
 						break;
 					default:
-						rs="Dim " + RS + " As String = _\r\n      ";
+						replaceDeclaration="Dim " + replaceName + " As String = _\r\n      ";
 						Postfix = "";
-						a=".";
+						memberOperator=".";
 						break;
 				}
-				string RString;
-				string ThisCode;
-				if(project.Main.ReplacementString=="")
-					RString="";
+				string replaceStatement;
+				string extraCode;
+				if(settingsForm.Main.ReplacementString=="")
+					replaceStatement="";
 				else
 				{
-					string RStringLiteral=MakeStringLiteral(project.Main.ReplacementString,lang,Comments.DontUse);
-					RString=programCommentStart + " This is the replacement string\r\n" + AccessModifier + rs + RStringLiteral + Postfix + "\r\n\r\n";
+					string replaceLiteral=MakeStringLiteral(settingsForm.Main.ReplacementString,lang,Comments.DontUse);
+					replaceStatement=programCommentStart + " This is the replacement string\r\n" + AccessModifier + replaceDeclaration + replaceLiteral + Postfix + "\r\n\r\n";
 				}
 
-				if(!project.AddExtraCode)
-					ThisCode="";
+				if(!settingsForm.AddExtraCode)
+					extraCode="";
 				else
-					ThisCode=		MakeExtraCode(Name,lang);
-				return  Heading + comments + Prefix  + text+ EOL + NonDefaultOptions+ ExtraCode + ")" +Postfix  + "\r\n\r\n\r\n" + RString + ThisCode ;
+					extraCode=		MakeExtraCode(Name,lang);
+				return  Heading + comments + Prefix  + text+ EOL + NonDefaultOptions+ closingParen + ")" +Postfix  + "\r\n\r\n\r\n" + replaceStatement + extraCode ;
 			}
 			else
-				return Heading + comments + Prefix + text + EOL  + NonDefaultOptions+ ExtraCode + ")"+Postfix + "\r\n" ;
+				return Heading + comments + Prefix + text + EOL  + NonDefaultOptions+ closingParen + ")"+Postfix + "\r\n" ;
 		}
 		enum Comments
 		{
@@ -227,37 +227,37 @@ namespace Dalnerix.Expresso
 				Body=Body.Replace("\"",@"\""");
 			}
 			
-			string EOL,Prefix,EOLReplace,LitterleEOL;
+			string EOL,Prefix,EOLReplace,lineStart;
 			switch(language)
 			{
 				case Language.VB:
 					EOL="+ _\r\n";
-					LitterleEOL="'  ";
+					lineStart="'  ";
 					EOLReplace=@"""+vbCRLF+""";
 					break;
 				case Language.Cpp:
 				case Language.CppCLR:
 					EOL="\r\n";
-					LitterleEOL="//  ";
+					lineStart="//  ";
 					EOLReplace=@"\r\n";
 					break;
 				default:
 					EOL="+\r\n";
-					LitterleEOL="//  ";
+					lineStart="//  ";
 					EOLReplace=@"\r\n";
 					break;
 			}
 
 			if(comments==Comments.DontUse)
-				LitterleEOL="  ";
-			Prefix="\""+EOL+LitterleEOL+"    \"";
+				lineStart="  ";
+			Prefix="\""+EOL+lineStart+"    \"";
 
 			StringBuilder sb;
 			int segment=0;
-			int len=Body.Length-1;
+			int lastIndex=Body.Length-1;
 			int count=60;
 			StringBuilder ReturnValue=new StringBuilder(@"""");
-			while(segment+count<=len)
+			while(segment+count<=lastIndex)
 			{
 				string lastchar=Body.Substring(segment+count-1,1); // Test for double quote or single backslash at end of piece and delay it if so
 				if(lastchar==@""""|lastchar=="\r"|lastchar==@"\")

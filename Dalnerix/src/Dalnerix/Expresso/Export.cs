@@ -33,9 +33,9 @@ namespace Dalnerix.Expresso
 				{
 					for (int j = 1; j < m.Groups.Count; j++)
 					{
-						string tt=names[j];
-						if (IsDigits.IsMatch(tt)) tt="Group"+tt; // need to start xml elements with a name
-						sb.AppendLine(indent2 + "<" + tt + ">" + SecurityElement.Escape(m.Groups[names[j]].Value) + "</"+tt+">");
+						string elementName=names[j];
+						if (IsDigits.IsMatch(elementName)) elementName="Group"+elementName; // need to start xml elements with a name
+						sb.AppendLine(indent2 + "<" + elementName + ">" + SecurityElement.Escape(m.Groups[names[j]].Value) + "</"+elementName+">");
 					}
 				}
 				sb.AppendLine(indent+"</row>");
@@ -52,9 +52,9 @@ namespace Dalnerix.Expresso
 			sb.Append("Match Number"+delimiter+"Match Text");
 			for(int i=1; i<names.Length; i++)
 			{
-				string tt=names[i];
-				if (IsDigits.IsMatch(tt)) tt="Group "+tt;
-				sb.Append(delimiter+tt);
+				string columnName=names[i];
+				if (IsDigits.IsMatch(columnName)) columnName="Group "+columnName;
+				sb.Append(delimiter+columnName);
 			}
 			sb.AppendLine();
 			for(int i=0; i<matches.Length; i++)
@@ -76,9 +76,7 @@ namespace Dalnerix.Expresso
 
 		static string QuoteTheString(string value)
 		{
-			string s=value;
-			s=s.Replace("\"","\"\""); // escape quotes by doubling them
-			return "\""+s+"\"";
+			return "\""+value.Replace("\"","\"\"")+"\""; // escape quotes by doubling them
 		}
 
 		public static string MatchOnlyResults(Match[] matches)
