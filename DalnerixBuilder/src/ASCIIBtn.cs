@@ -9,14 +9,14 @@ namespace Dalnerix.Builder
         public string Result;
 
         /// <summary>
-        /// Places the button on a grid: column x and row y step by dx and dy from Location, e.g.
+        /// Places the button on a grid: column x and row y step by dx and dy from origin, e.g.
         /// x=2, dx=30 puts it 60 to the right.
         /// </summary>
-        public ASCIIBtn(System.Drawing.Point Location, int x, int y, int dx, int dy, string label, int code)
+        public ASCIIBtn(System.Drawing.Point origin, int x, int y, int dx, int dy, string label, int code)
         {
             this.Name = "ASCII" + x.ToString() + "_" + y.ToString();
-            this.Top = Location.Y + y * dy;
-            this.Left = Location.X + x * dx;
+            this.Top = origin.Y + y * dy;
+            this.Left = origin.X + x * dx;
             this.Width = dx;
             this.Height = dy;
             this.Text = label;

@@ -276,7 +276,7 @@ namespace Dalnerix.Builder
             AltList.Items.Clear();
             RegDecoder.ExpressionList alts = alt.GetList();
             for ( int i = 0; i < alts.Count; i++ )
-                AltList.Items.Add( ((RegDecoder.Element)alts[i]).Literal );
+                AltList.Items.Add( alts[i].Literal );
             FormatResult();
         }
 

@@ -16,7 +16,7 @@ namespace Dalnerix.Builder
 		private System.Windows.Forms.TabPage LeftPage;
 		private AlternativesControl alternatives;
 		private RepetitionsControl repetitions;
-		private System.Windows.Forms.TabPage RightPage;
+		private System.Windows.Forms.TabPage RepetitionsPage;
 
 		private System.ComponentModel.Container components = null;
 		public AlternativesMiniTab()
@@ -62,12 +62,12 @@ namespace Dalnerix.Builder
 			{
 				repetitions.Enabled = true;
 				Results = alternatives.Results + repetitions.Results;
-				RightPage.Text = "重复";
+				RepetitionsPage.Text = "重复";
 			}
 			else
 			{
 				Results = alternatives.Results;
-				RightPage.Text = "重复 (disabled)";
+				RepetitionsPage.Text = "重复 (disabled)";
 				repetitions.Enabled = false;
 			}
 		}
@@ -82,17 +82,17 @@ namespace Dalnerix.Builder
 			this.tabControl1 = new System.Windows.Forms.TabControl();
 			this.LeftPage = new System.Windows.Forms.TabPage();
 			this.alternatives = new AlternativesControl();
-			this.RightPage = new System.Windows.Forms.TabPage();
+			this.RepetitionsPage = new System.Windows.Forms.TabPage();
 			this.repetitions = new RepetitionsControl();
 			this.tabControl1.SuspendLayout();
 			this.LeftPage.SuspendLayout();
-			this.RightPage.SuspendLayout();
+			this.RepetitionsPage.SuspendLayout();
 			this.SuspendLayout();
 			// 
 			// tabControl1
 			// 
 			this.tabControl1.Controls.Add(this.LeftPage);
-			this.tabControl1.Controls.Add(this.RightPage);
+			this.tabControl1.Controls.Add(this.RepetitionsPage);
 			this.tabControl1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.tabControl1.Location = new System.Drawing.Point(0, 0);
 			this.tabControl1.Name = "tabControl1";
@@ -123,15 +123,15 @@ namespace Dalnerix.Builder
 			this.alternatives.TabIndex = 0;
 			this.alternatives.Type = ResultsType.Regex;
 			// 
-			// RightPage
+			// RepetitionsPage
 			// 
-			this.RightPage.BackColor = System.Drawing.SystemColors.Control;
-			this.RightPage.Controls.Add(this.repetitions);
-			this.RightPage.Location = new System.Drawing.Point(4, 25);
-			this.RightPage.Name = "RightPage";
-			this.RightPage.Size = new System.Drawing.Size(338, 284);
-			this.RightPage.TabIndex = 1;
-			this.RightPage.Text = "重复性";
+			this.RepetitionsPage.BackColor = System.Drawing.SystemColors.Control;
+			this.RepetitionsPage.Controls.Add(this.repetitions);
+			this.RepetitionsPage.Location = new System.Drawing.Point(4, 25);
+			this.RepetitionsPage.Name = "RepetitionsPage";
+			this.RepetitionsPage.Size = new System.Drawing.Size(338, 284);
+			this.RepetitionsPage.TabIndex = 1;
+			this.RepetitionsPage.Text = "重复性";
 			// 
 			// repetitions
 			// 
@@ -152,7 +152,7 @@ namespace Dalnerix.Builder
 			this.Size = new System.Drawing.Size(346, 313);
 			this.tabControl1.ResumeLayout(false);
 			this.LeftPage.ResumeLayout(false);
-			this.RightPage.ResumeLayout(false);
+			this.RepetitionsPage.ResumeLayout(false);
 			this.ResumeLayout(false);
 
 		}

@@ -17,7 +17,7 @@ namespace Dalnerix.Builder
 		private GroupsMiniTab groups = new GroupsMiniTab ();
 		private InsertForm insertForm = new InsertForm ();
 		private OptionsMiniTab options = new OptionsMiniTab ();
-		private CommentMiniTab other = new CommentMiniTab ();
+		private CommentMiniTab comment = new CommentMiniTab ();
 		private PositionMiniTab position = new PositionMiniTab ();
 		private RepetitionsMiniTab repetitions = new RepetitionsMiniTab ();
 		private SpecialMiniTab special = new SpecialMiniTab ();
@@ -95,8 +95,8 @@ namespace Dalnerix.Builder
 					ShowInsertForm(characters);
 					break;
 				case "Comment":
-					other.Set (element);
-					ShowInsertForm(other);
+					comment.Set (element);
+					ShowInsertForm(comment);
 					break;
 				case "Conditional":
 					conditional.Set (element);
@@ -121,8 +121,8 @@ namespace Dalnerix.Builder
 							ShowInsertForm(groups, true, "子表达式(&X):");
 						break;
 						case GroupType.Comment :
-							other.Set (element);
-							ShowInsertForm(other);
+							comment.Set (element);
+							ShowInsertForm(comment);
 						break;
 					}
 					// ShowNoGroup is turned on only while a group is being edited, because the
@@ -227,8 +227,8 @@ namespace Dalnerix.Builder
 					break;
 				case 'M' :
 					Element element = new Group (new CharBuffer("(?#This is a comment)"));
-					other.Set (element);
-					ShowInsertForm(other);
+					comment.Set (element);
+					ShowInsertForm(comment);
 					break;
 				case 'P' :
 					ShowInsertForm(position);
@@ -333,7 +333,7 @@ namespace Dalnerix.Builder
 			position.ShowMiniTabToolTips = value;
 			substitutions.ShowMiniTabToolTips = value;
 			table.ShowMiniTabToolTips = value;
-			other.ShowMiniTabToolTips = value;
+			comment.ShowMiniTabToolTips = value;
 			backreference.ShowMiniTabToolTips = value;
 			conditional.ShowMiniTabToolTips = value;
 			alternatives.ShowMiniTabToolTips = value;

@@ -167,9 +167,8 @@ namespace Dalnerix.Builder
 
 		private void Radio_CheckedChanged(object sender, System.EventArgs e)
 		{
-			RadioButton Sender = (RadioButton) sender;
 			// Unchecking also raises CheckedChanged; only the newly checked button formats.
-			if (Sender.Checked == true)
+			if (((RadioButton) sender).Checked)
 			{
 				FormatResults();
 			}

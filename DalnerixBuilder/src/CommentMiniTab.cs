@@ -11,7 +11,7 @@ namespace Dalnerix.Builder
     {
         private System.ComponentModel.Container components;
         private System.Windows.Forms.TabPage LeftPage;
-        private Dalnerix.Builder.CommentControl other;
+        private Dalnerix.Builder.CommentControl commentControl;
         private System.Windows.Forms.TabControl tabControl1;
 
         public CommentMiniTab()
@@ -21,8 +21,8 @@ namespace Dalnerix.Builder
             base.CursorIndex = 0;
             // The inner control is reset before the handler is attached so the initial reset does
             // not raise a change through this panel.
-            this.other.Reset();
-            this.other.ResultsChanged += new BuilderEventHandler(this.Page_ResultsChanged);
+            this.commentControl.Reset();
+            this.commentControl.ResultsChanged += new BuilderEventHandler(this.Page_ResultsChanged);
             // Copies the inner results once at start, because no change event has fired yet.
             this.FormatResults();
         }
@@ -40,14 +40,14 @@ namespace Dalnerix.Builder
         {
             // Results always equal the inner control's; there is no separate state to keep in
             // sync.
-            base.Results = this.other.Results;
+            base.Results = this.commentControl.Results;
         }
 
         private void InitializeComponent()
         {
             this.tabControl1 = new System.Windows.Forms.TabControl();
             this.LeftPage = new System.Windows.Forms.TabPage();
-            this.other = new Dalnerix.Builder.CommentControl();
+            this.commentControl = new Dalnerix.Builder.CommentControl();
             this.tabControl1.SuspendLayout();
             this.LeftPage.SuspendLayout();
             base.SuspendLayout();
@@ -58,21 +58,21 @@ namespace Dalnerix.Builder
             this.tabControl1.SelectedIndex = 0;
             this.tabControl1.Size = new System.Drawing.Size(301, 278);
             this.tabControl1.TabIndex = 0;
-            this.LeftPage.Controls.Add(this.other);
+            this.LeftPage.Controls.Add(this.commentControl);
             this.LeftPage.Location = new System.Drawing.Point(4, 0x19);
             this.LeftPage.Name = "LeftPage";
             this.LeftPage.Size = new System.Drawing.Size(293, 249);
             this.LeftPage.TabIndex = 0;
             this.LeftPage.Text = "Comments";
-            this.other.Caption = "Alternatives or a Comment";
-            this.other.CursorIndex = 0;
-            this.other.Location = new System.Drawing.Point(7, 10);
-            this.other.Name = "other";
-            this.other.Results = "#Comment";
-            this.other.ShowToolTips = true;
-            this.other.Size = new System.Drawing.Size(0x116, 0xe5);
-            this.other.TabIndex = 0;
-            this.other.Type = ResultsType.Regex;
+            this.commentControl.Caption = "Alternatives or a Comment";
+            this.commentControl.CursorIndex = 0;
+            this.commentControl.Location = new System.Drawing.Point(7, 10);
+            this.commentControl.Name = "commentControl";
+            this.commentControl.Results = "#Comment";
+            this.commentControl.ShowToolTips = true;
+            this.commentControl.Size = new System.Drawing.Size(0x116, 0xe5);
+            this.commentControl.TabIndex = 0;
+            this.commentControl.Type = ResultsType.Regex;
             base.Controls.Add(this.tabControl1);
             base.Name = "CommentMiniTab";
             base.Size = new System.Drawing.Size(301, 278);
@@ -88,23 +88,23 @@ namespace Dalnerix.Builder
 
         public override void Reset()
         {
-            this.other.Reset();
+            this.commentControl.Reset();
         }
 
         public override void Set(Element element)
         {
-            this.other.Set(element);
+            this.commentControl.Set(element);
         }
 
         public bool ShowMiniTabToolTips
         {
             get
             {
-                return this.other.ShowToolTips;
+                return this.commentControl.ShowToolTips;
             }
             set
             {
-                this.other.ShowToolTips = value;
+                this.commentControl.ShowToolTips = value;
             }
         }
     }

@@ -16,7 +16,7 @@ namespace Dalnerix.Builder
 		private System.Windows.Forms.RadioButton Expression;
 		private System.Windows.Forms.TextBox ExpressionBox;
 		private System.Windows.Forms.RadioButton Group;
-		private System.Windows.Forms.TextBox GroupBox;
+		private System.Windows.Forms.TextBox GroupNameBox;
 		private System.Windows.Forms.GroupBox groupBox3;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label label2;
@@ -76,7 +76,7 @@ namespace Dalnerix.Builder
 		void FormatConditional()
 		{
 			if(Group.Checked)
-				Results = "(?(" + GroupBox.Text + ")" + YesBox.Text;
+				Results = "(?(" + GroupNameBox.Text + ")" + YesBox.Text;
 			else
 			{
 				if(!Expression.Checked)
@@ -95,7 +95,7 @@ namespace Dalnerix.Builder
 		}
 
 
-		private void GroupBox_TextChanged(object sender, System.EventArgs e)
+		private void GroupNameBox_TextChanged(object sender, System.EventArgs e)
 		{
 			Group.Checked = true;
 			FormatConditional();
@@ -116,7 +116,7 @@ namespace Dalnerix.Builder
 			this.NoBox = new System.Windows.Forms.TextBox();
 			this.label6 = new System.Windows.Forms.Label();
 			this.YesBox = new System.Windows.Forms.TextBox();
-			this.GroupBox = new System.Windows.Forms.TextBox();
+			this.GroupNameBox = new System.Windows.Forms.TextBox();
 			this.Expression = new System.Windows.Forms.RadioButton();
 			this.ExpressionBox = new System.Windows.Forms.TextBox();
 			this.groupBox3 = new System.Windows.Forms.GroupBox();
@@ -198,16 +198,16 @@ namespace Dalnerix.Builder
 			this.YesBox.MouseEnter += new System.EventHandler(this.Control_MouseEnter);
 			this.YesBox.TextChanged += new System.EventHandler(this.YesBox_TextChanged);
 			// 
-			// GroupBox
+			// GroupNameBox
 			// 
-			this.GroupBox.Location = new System.Drawing.Point(76, 100);
-			this.GroupBox.Name = "GroupBox";
-			this.GroupBox.Size = new System.Drawing.Size(129, 22);
-			this.GroupBox.TabIndex = 15;
-			this.GroupBox.Text = "Name";
-			this.toolTip.SetToolTip(this.GroupBox, "Group used to test for match");
-			this.GroupBox.MouseEnter += new System.EventHandler(this.Control_MouseEnter);
-			this.GroupBox.TextChanged += new System.EventHandler(this.GroupBox_TextChanged);
+			this.GroupNameBox.Location = new System.Drawing.Point(76, 100);
+			this.GroupNameBox.Name = "GroupNameBox";
+			this.GroupNameBox.Size = new System.Drawing.Size(129, 22);
+			this.GroupNameBox.TabIndex = 15;
+			this.GroupNameBox.Text = "Name";
+			this.toolTip.SetToolTip(this.GroupNameBox, "Group used to test for match");
+			this.GroupNameBox.MouseEnter += new System.EventHandler(this.Control_MouseEnter);
+			this.GroupNameBox.TextChanged += new System.EventHandler(this.GroupNameBox_TextChanged);
 			// 
 			// Expression
 			// 
@@ -243,7 +243,7 @@ namespace Dalnerix.Builder
 			this.groupBox3.Controls.Add(this.YesBox);
 			this.groupBox3.Controls.Add(this.label2);
 			this.groupBox3.Controls.Add(this.label4);
-			this.groupBox3.Controls.Add(this.GroupBox);
+			this.groupBox3.Controls.Add(this.GroupNameBox);
 			this.groupBox3.Controls.Add(this.label5);
 			this.groupBox3.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.groupBox3.FlatStyle = System.Windows.Forms.FlatStyle.System;
@@ -292,8 +292,7 @@ namespace Dalnerix.Builder
 		/// </summary>
 		private void Radio_CheckedChanged(object sender, System.EventArgs e)
 		{
-			RadioButton r = (RadioButton)sender;
-			if(r.Checked)
+			if(((RadioButton)sender).Checked)
 			{
 				FormatConditional();
 			}
@@ -302,7 +301,7 @@ namespace Dalnerix.Builder
 		public override void Reset()
 		{
 			ExpressionBox.Text = "Expression";
-			GroupBox.Text = "Name";
+			GroupNameBox.Text = "Name";
 			Expression.Checked = true;
 			YesBox.Text = "成功时的表达式";
 			NoBox.Text = "失败时的表达式";
@@ -331,9 +330,9 @@ namespace Dalnerix.Builder
 			}
 			if(c.Name != null)
 			{
-				// GroupBox_TextChanged checks Group only when the text actually changes, so the
+				// GroupNameBox_TextChanged checks Group only when the text actually changes, so the
 				// radio is also checked here.
-				GroupBox.Text = c.Name;
+				GroupNameBox.Text = c.Name;
 				Group.Checked = true;
 			}
 			else

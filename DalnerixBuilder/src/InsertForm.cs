@@ -37,7 +37,7 @@ namespace Dalnerix.Builder {
 
 		public void ClearBuilderControl() {
 			if (builderControl != null) {
-				builderControl.ResultsChanged -= new BuilderEventHandler(ResultsChanged);
+				builderControl.ResultsChanged -= new BuilderEventHandler(Builder_ResultsChanged);
 				ControlPanel.Controls.Remove(builderControl);
 			}
 		}
@@ -204,7 +204,7 @@ namespace Dalnerix.Builder {
 			FormatResults();
 		}
 
-		public void ResultsChanged(object sender, BuilderEventArgs e) 
+		public void Builder_ResultsChanged(object sender, BuilderEventArgs e) 
 		{
 			FormatResults();
 		}
@@ -244,7 +244,7 @@ namespace Dalnerix.Builder {
 				Type = builderControl.Type;
 
 				//Subscribe to the new control's ResultsChanged event
-				builderControl.ResultsChanged += new BuilderEventHandler(ResultsChanged);
+				builderControl.ResultsChanged += new BuilderEventHandler(Builder_ResultsChanged);
 			}
 			else {
 				//Reset to some defaults

@@ -10,10 +10,10 @@ namespace Dalnerix.Builder
 	/// </summary>
 	public class MiscPage : Dalnerix.Builder.BuilderTabPageBase
 	{
-		private Dalnerix.Builder.BackreferenceControl back;
+		private Dalnerix.Builder.BackreferenceControl backreference;
 		private Dalnerix.Builder.CommentControl comment;
 		private System.ComponentModel.Container components = null;
-		private Dalnerix.Builder.ConditionalControl misc;
+		private Dalnerix.Builder.ConditionalControl conditional;
 
 		/// <summary>
 		/// Initializes the page
@@ -24,26 +24,26 @@ namespace Dalnerix.Builder
 			InitializeComponent();
               
 			//Initialize the controls
-			misc.Reset();
+			conditional.Reset();
 
 			//Initialize the variables			
 			Type = ResultsType.Regex;
-			// The box starts with the conditional item's text alone. Back and comment are added
-			// only when FormatResults runs after a change.
-			ResultsBox.Text = misc.Results;
+			// The box starts with the conditional item's text alone. The backreference and comment
+			// are added only when FormatResults runs after a change.
+			ResultsBox.Text = conditional.Results;
 
 			//Add Event Handlers
-			misc.ResultsChanged += new BuilderEventHandler(Builder_ResultsChanged);
+			conditional.ResultsChanged += new BuilderEventHandler(Builder_ResultsChanged);
 		}
 
 		/// <summary>
-		/// Event Handler for back.ResultsChanged
+		/// Event Handler for backreference.ResultsChanged
 		/// </summary>
-		private void back_ResultsChanged(object sender, Dalnerix.Builder.BuilderEventArgs e)
+		private void backreference_ResultsChanged(object sender, Dalnerix.Builder.BuilderEventArgs e)
 		{
 			// The other two items are cleared before FormatResults reads all three.
 			comment.Clear();
-			misc.Clear();
+			conditional.Clear();
 
 			FormatResults();
 		}
@@ -53,8 +53,8 @@ namespace Dalnerix.Builder
 		/// </summary>
 		private void comment_ResultsChanged(object sender, Dalnerix.Builder.BuilderEventArgs e)
 		{
-			back.Clear();
-			misc.Clear();
+			backreference.Clear();
+			conditional.Clear();
 
 			FormatResults();
 		}
@@ -81,7 +81,7 @@ namespace Dalnerix.Builder
 		{
 			// The items are joined in this fixed order. The box stays editable, but any hand edit
 			// is overwritten on the next change.
-			ResultsBox.Text = misc.Results + back.Results + comment.Results;
+			ResultsBox.Text = conditional.Results + backreference.Results + comment.Results;
 		}
 
 		/// <summary>
@@ -91,8 +91,8 @@ namespace Dalnerix.Builder
 		{
 			//Create the controls			
 			comment = new Dalnerix.Builder.CommentControl();
-			back = new Dalnerix.Builder.BackreferenceControl();
-			misc = new Dalnerix.Builder.ConditionalControl();
+			backreference = new Dalnerix.Builder.BackreferenceControl();
+			conditional = new Dalnerix.Builder.ConditionalControl();
 
 			this.SuspendLayout();
             
@@ -111,41 +111,41 @@ namespace Dalnerix.Builder
 			comment.Type = ResultsType.Regex;
 			comment.ResultsChanged += new BuilderEventHandler(this.comment_ResultsChanged);
 
-			//Customize back
-			back.Caption = "a Miscellaneous Item";
-			back.CursorIndex = 0;
-			back.Location = new System.Drawing.Point(263, 33);
-			back.Name = "back";
-			back.Results = "\\1";
-			back.ShowToolTips = true;
-			back.Size = new System.Drawing.Size(228, 88);
-			back.TabIndex = 15;
-			back.Type = ResultsType.Regex;
-			back.ResultsChanged += new BuilderEventHandler(this.back_ResultsChanged);
+			//Customize backreference
+			backreference.Caption = "a Miscellaneous Item";
+			backreference.CursorIndex = 0;
+			backreference.Location = new System.Drawing.Point(263, 33);
+			backreference.Name = "backreference";
+			backreference.Results = "\\1";
+			backreference.ShowToolTips = true;
+			backreference.Size = new System.Drawing.Size(228, 88);
+			backreference.TabIndex = 15;
+			backreference.Type = ResultsType.Regex;
+			backreference.ResultsChanged += new BuilderEventHandler(this.backreference_ResultsChanged);
 
-			//Customize misc
-			misc.Caption = "a Miscellaneous Item";
-			misc.CursorIndex = 0;
-			misc.Location = new System.Drawing.Point(18, 54);
-			misc.Name = "misc";
-			misc.Results = "(?(expression)yes)";
-			misc.ShowToolTips = true;
-			misc.Size = new System.Drawing.Size(239, 246);
-			misc.TabIndex = 16;
-			misc.Type = ResultsType.Regex;
-			misc.UsingNoClause = false;
-			misc.ResultsChanged += new BuilderEventHandler(this.misc_ResultsChanged);
+			//Customize conditional
+			conditional.Caption = "a Miscellaneous Item";
+			conditional.CursorIndex = 0;
+			conditional.Location = new System.Drawing.Point(18, 54);
+			conditional.Name = "conditional";
+			conditional.Results = "(?(expression)yes)";
+			conditional.ShowToolTips = true;
+			conditional.Size = new System.Drawing.Size(239, 246);
+			conditional.TabIndex = 16;
+			conditional.Type = ResultsType.Regex;
+			conditional.UsingNoClause = false;
+			conditional.ResultsChanged += new BuilderEventHandler(this.conditional_ResultsChanged);
                       
 			//Customize MiscPage
 			this.Controls.Add(comment);
-			this.Controls.Add(back);
-			this.Controls.Add(misc);
+			this.Controls.Add(backreference);
+			this.Controls.Add(conditional);
 			this.Name = "MiscPage";
 			this.Size = new System.Drawing.Size(558, 322);
 			
 			//Move the ResultsBox to the top
-			this.Controls.SetChildIndex(misc, 0);
-			this.Controls.SetChildIndex(back, 0);
+			this.Controls.SetChildIndex(conditional, 0);
+			this.Controls.SetChildIndex(backreference, 0);
 			this.Controls.SetChildIndex(comment, 0);
 			this.Controls.SetChildIndex(ResultsBox, 0);
 
@@ -154,11 +154,11 @@ namespace Dalnerix.Builder
 		}
         
 		/// <summary>
-		/// Event Handler for misc.ResultsChanged
+		/// Event Handler for conditional.ResultsChanged
 		/// </summary>
-		private void misc_ResultsChanged(object sender, Dalnerix.Builder.BuilderEventArgs e)
+		private void conditional_ResultsChanged(object sender, Dalnerix.Builder.BuilderEventArgs e)
 		{
-			back.Clear();
+			backreference.Clear();
 			comment.Clear();
 
 			FormatResults();
@@ -169,14 +169,14 @@ namespace Dalnerix.Builder
 		/// </summary>
 		public bool ShowToolTips
 		{
-			// The getter reads misc only. The setter writes all three alike, so misc stands for
-			// the others.
-			get{return misc.ShowToolTips;}
+			// The getter reads conditional only. The setter writes all three alike, so conditional
+			// stands for the others.
+			get{return conditional.ShowToolTips;}
 			set
 			{
-				misc.ShowToolTips = value;
+				conditional.ShowToolTips = value;
 				comment.ShowToolTips = value;
-				back.ShowToolTips = value;
+				backreference.ShowToolTips = value;
 			}
 		}
 	}

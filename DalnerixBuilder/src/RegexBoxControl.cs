@@ -607,7 +607,7 @@ namespace Dalnerix.Builder {
 					RegDecoder.Element element = (RegDecoder.Element)treeNode.Tag;
 					subItem.Text = element.GetType().Name;
 					subItem.Tag = treeNode;
-					subItem.Click += new EventHandler(handler);
+					subItem.Click += handler;
 					menuItem.DropDownItems.Add(subItem);
 					treeNode = treeNode.Parent;
 				}

@@ -66,12 +66,9 @@ namespace Dalnerix.Builder{
 			int OctalFirst = code/64;
 			int OctalSecond = (code-(64*OctalFirst))/8;
 			string OctalCode = OctalFirst.ToString() + OctalSecond.ToString() + ((code)-(64*OctalFirst)-(8*OctalSecond)).ToString();
-			string HexCode = btn.Result;
-			string DecimalCode = code.ToString();
-
-			DecimalLb.Text = DecimalCode;
+			DecimalLb.Text = code.ToString();
 			OctalLb.Text = OctalCode;
-			HexLb.Text = HexCode;
+			HexLb.Text = btn.Result;
 			Control_MouseEnter(btn);
 			btn.Focus();
 		}
@@ -79,7 +76,7 @@ namespace Dalnerix.Builder{
 		private void BuildTable() {
 			int width = 35;
 			int height = 20;
-			System.Text.ASCIIEncoding ASCIIEncoding = new System.Text.ASCIIEncoding();
+			System.Text.ASCIIEncoding ascii = new System.Text.ASCIIEncoding();
 
 			this.SuspendLayout();
 			int cols =12;
@@ -94,7 +91,7 @@ namespace Dalnerix.Builder{
 						s = Utility.ASCIILabels[n];
 					}
 					else {
-						s = ASCIIEncoding.GetString(b);
+						s = ascii.GetString(b);
 					}
 					switch (n) {
 						case 127:
@@ -106,9 +103,9 @@ namespace Dalnerix.Builder{
 					}
 
 					// Two hex digits from the code, e.g. 65 gives 65/16=4 and 65%16=1, so "41".
-					string r = HexCode[n/16] + HexCode[n%16];
+					string hex = HexCode[n/16] + HexCode[n%16];
 					ASCIIBtn btn = new ASCIIBtn(Origin, x, y, width, height, s, n);
-					toolTip.SetToolTip(btn, @"\x" + r);
+					toolTip.SetToolTip(btn, @"\x" + hex);
 					btn.Click += new EventHandler(this.ASCIIBtn_Click);
 					btn.MouseEnter += new EventHandler(this.ASCIIMouseEnter);
 					btn.FlatStyle = FlatStyle.System;
