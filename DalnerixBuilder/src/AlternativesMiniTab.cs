@@ -189,7 +189,7 @@ namespace Dalnerix.Builder
 		}
 
 		/// <summary>
-		/// Determines whether one or more alternative expressions are being used or if it is a set of alternative expressions.
+		/// Whether the alternatives are enclosed in a non-capturing group.
 		/// </summary>
 		public bool IsNewGroup
 		{

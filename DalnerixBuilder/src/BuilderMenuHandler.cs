@@ -105,8 +105,8 @@ namespace Dalnerix.Builder
 				case "Group":
 					groups.Set (element);
 					groups.ShowNoGroup = true;
-					// Prefixed and simple groups open in the options tab, and comment groups open
-					// in the comment tab. All other group types edit their content in the text
+					// Option groups, (?imnsx) and (?imnsx:...), open in the options tab, and comment
+					// groups open in the comment tab. All other group types edit their content in the text
 					// box.
 					Group group = (Group) element;
 					switch (group.Type)
@@ -338,8 +338,7 @@ namespace Dalnerix.Builder
 			conditional.ShowMiniTabToolTips = value;
 			alternatives.ShowMiniTabToolTips = value;
 			}
-			// The getter reads only the groups tab and assumes every tab got the same value. The
-			// substitutions builder is never given Set or Reset by this handler.
+			// The getter reads only the groups tab and assumes every tab got the same value.
 			get {return groups.ShowToolTips;}
 		}
     }

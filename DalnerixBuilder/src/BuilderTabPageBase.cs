@@ -31,8 +31,8 @@ namespace Dalnerix.Builder {
 		public static event BuilderEventHandler ReplaceInsert;
 
 		/// <summary>
-		/// Only Builder_ResultsChanged sets this. Pages that build ResultsBox text themselves leave
-		/// it at 0.
+		/// Builder_ResultsChanged sets this; a page that builds its ResultsBox text itself, such as
+		/// GroupsPage, sets it there.
 		/// </summary>
 		protected int CursorIndex;
 		protected ResultsType Type;

@@ -270,8 +270,8 @@ namespace Dalnerix.Builder
 		#endregion
 
 		/// <summary>
-		/// The designer disables OptionBox, and it is enabled only through Within_CheckedChanged,
-		/// so Reset must check Within.
+		/// The designer disables OptionBox, and only Within_CheckedChanged and Set enable it, so
+		/// Reset must check Within.
 		/// </summary>
 		public override void Reset() {
 			Within.Checked = true;
@@ -303,15 +303,15 @@ namespace Dalnerix.Builder
 			PosOptions = "";
 			NegOptions = "";
 			
-			Set(IgnoreCase, IgnoreLabel, "i");
-			Set(Multiline, MultLabel, "m");
-			Set(Singleline, SingleLabel, "s");
-			Set(ExplicitCapture, ExplicitLabel, "n");
-			Set(IgnorePattern, WSLabel, "x");
+			AddOption(IgnoreCase, IgnoreLabel, "i");
+			AddOption(Multiline, MultLabel, "m");
+			AddOption(Singleline, SingleLabel, "s");
+			AddOption(ExplicitCapture, ExplicitLabel, "n");
+			AddOption(IgnorePattern, WSLabel, "x");
 
 			string res;
-			// Letters are ordered i, m, s, n, x by the Set calls above. For example, i on, m off
-			// and the rest unchanged gives "i-m", so Within writes "(?i-m:abc)". The "-" is
+			// Letters are ordered i, m, s, n, x by the AddOption calls above. For example, i on,
+			// m off and the rest unchanged gives "i-m", so Within writes "(?i-m:abc)". The "-" is
 			// written even when no option is off.
 			string opt = PosOptions + "-" + NegOptions;
 			if(Within.Checked) {
@@ -333,7 +333,7 @@ namespace Dalnerix.Builder
 		/// An indeterminate box adds to neither list and only relabels, so that option is left
 		/// unchanged.
 		/// </summary>
-		private void Set(CheckBox chk, Label lbl, string code) {
+		private void AddOption(CheckBox chk, Label lbl, string code) {
 			if(chk.CheckState == CheckState.Checked) {
 				PosOptions += code;
 				lbl.Text = "打开";

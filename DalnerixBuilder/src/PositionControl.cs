@@ -236,9 +236,9 @@ namespace Dalnerix.Builder
         /// element that is not a SpecialCharacter throws InvalidCastException.
         /// </summary>
         public override void Set(Element element) {
-            SpecialCharacter se = (SpecialCharacter)element;
+            SpecialCharacter sc = (SpecialCharacter)element;
 
-            switch (se.TheCharacter) {
+            switch (sc.TheCharacter) {
                 case "^":
                     this.Begin.Checked = true;
                     break;

@@ -168,9 +168,9 @@ namespace Dalnerix.Builder
                 AllNodesOK = true;
                 // Only top-level nodes are checked. If every one has selected image 2, or there
                 // are none, the tree is shown without icons.
-                foreach (TreeNode AllNode in AllNodes)
+                foreach (TreeNode topNode in AllNodes)
                 {
-                    if (AllNode.SelectedImageIndex != 2)
+                    if (topNode.SelectedImageIndex != 2)
                     {
                         AllNodesOK = false;
                     }
@@ -657,10 +657,10 @@ namespace Dalnerix.Builder
             {
                 return false;
             }
-            Element Expr = (Element)node.Tag;
+            Element element = (Element)node.Tag;
             // The span is half-open. With Start 3 and End 6, indexes 3, 4 and 5 match and 6 does
             // not.
-            return (Expr.Start <= index && Expr.End > index);
+            return (element.Start <= index && element.End > index);
         }
 
         public string MakeRegex()
@@ -837,11 +837,11 @@ namespace Dalnerix.Builder
         {
             if (node != null && node.Tag != null)
             {
-                Element Exp = (Element)node.Tag;
+                Element element = (Element)node.Tag;
 
                 // Start and End must still lie within the current text, or Select moves them into
                 // range.
-                RegexBox.Select(Exp.Start, Exp.End - Exp.Start);
+                RegexBox.Select(element.Start, element.End - element.Start);
                 RegexBox.ScrollToCaret();
             }
             else
@@ -890,46 +890,46 @@ namespace Dalnerix.Builder
         {
             TreeNode node = RegTree.SelectedNode;
 
-            bool Visible = RegTree.Nodes.Count > 0;
-            btnCollapse.Enabled = Visible;
-            btnExpand.Enabled = Visible;
+            bool enable = RegTree.Nodes.Count > 0;
+            btnCollapse.Enabled = enable;
+            btnExpand.Enabled = enable;
 
-            Visible = node != null && node.Tag != null;
-            btnDelete.Enabled = Visible;
-            btnEdit.Enabled = Visible;
+            enable = node != null && node.Tag != null;
+            btnDelete.Enabled = enable;
+            btnEdit.Enabled = enable;
         }
 
         private void UpdateMenuStatus()
         {
-            bool Enabled;
+            bool enable;
             TreeNode node = RegTree.SelectedNode;
             bool EmptyElement = true;
             if (node == null)
             {
-                Enabled = false;
+                enable = false;
             }
             else if (node.Tag == null)
             {
-                Enabled = false;
+                enable = false;
             }
             else
             {
-                Enabled = true;
+                enable = true;
                 // Cut and Copy are enabled only for an element whose Literal is not empty.
                 EmptyElement = ((Element)node.Tag).Literal == "";
             }
 
-            mnEdit.Enabled = Enabled;
-            mnShow.Enabled = Enabled;
-            mnDelete.Enabled = Enabled;
-            mnReplace.Enabled = Enabled;
-            mnInsertAbove.Enabled = Enabled;
-            mnEnclose.Enabled = Enabled;
-            mnPaste.Enabled = Enabled;
+            mnEdit.Enabled = enable;
+            mnShow.Enabled = enable;
+            mnDelete.Enabled = enable;
+            mnReplace.Enabled = enable;
+            mnInsertAbove.Enabled = enable;
+            mnEnclose.Enabled = enable;
+            mnPaste.Enabled = enable;
 
-            Enabled = !EmptyElement;
-            mnCut.Enabled = Enabled;
-            mnCopy.Enabled = Enabled;
+            enable = !EmptyElement;
+            mnCut.Enabled = enable;
+            mnCopy.Enabled = enable;
 
             mnUndo.Enabled = RegBoxControl.UndoPossible;
             mnRedo.Enabled = RegBoxControl.RedoPossible;

@@ -39,7 +39,7 @@ namespace Dalnerix.Builder {
 			Control_MouseEnter((Control)sender);
 		}
 
-		private void Something_Changed(object sender, System.EventArgs e) {
+		private void ElementOrEnclose_Changed(object sender, System.EventArgs e) {
 			FormatResults();
 		}
 		#endregion
@@ -98,7 +98,7 @@ namespace Dalnerix.Builder {
 			this.ElementBox.Size = new System.Drawing.Size(160, 22);
 			this.ElementBox.TabIndex = 15;
 			this.ElementBox.MouseEnter += new System.EventHandler(this.Control_MouseEnter);
-			this.ElementBox.TextChanged += new System.EventHandler(this.Something_Changed);
+			this.ElementBox.TextChanged += new System.EventHandler(this.ElementOrEnclose_Changed);
 			// 
 			// label1
 			// 
@@ -130,7 +130,7 @@ namespace Dalnerix.Builder {
 			this.Enclose.Text = "&使用不捕捉组";
 			this.tabToolTip.SetToolTip(this.Enclose, "Check this if you wish to repeat a subexpression");
 			this.Enclose.MouseEnter += new System.EventHandler(this.Control_MouseEnter);
-			this.Enclose.CheckedChanged += new System.EventHandler(this.Something_Changed);
+			this.Enclose.CheckedChanged += new System.EventHandler(this.ElementOrEnclose_Changed);
 			// 
 			// RepetitionsPage
 			// 

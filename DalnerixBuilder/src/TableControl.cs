@@ -303,24 +303,24 @@ namespace Dalnerix.Builder{
 		}
 
 		public override void Set(RegDecoder.Element element) {
-			SpecialCharacter ch = (SpecialCharacter)element;
+			SpecialCharacter sc = (SpecialCharacter)element;
 			int n = 0;
-			switch (ch.CharacterType) {
+			switch (sc.CharacterType) {
 				case CharType.octAnyChar:
 					chkOctal.Checked = true;
-					n = Utility.ParseOctal(ch.TheCharacter);
+					n = Utility.ParseOctal(sc.TheCharacter);
 					if (n == -1) n = 0;
 					break;
 				case CharType.unicodeHex:
 					chkUnicode.Checked = true;
-					n = Utility.ParseHex(ch.TheCharacter);
+					n = Utility.ParseHex(sc.TheCharacter);
 					// Values that fail to parse, or above 0x7F, fall back to code 0.
 					if (n == -1 || n > Utility.ParseHex("7F")) n = 0;
 					break;
 				case CharType.bellAlarm:
 				case CharType.hexAnyChar:
 					chkHex.Checked = true;
-					n = Utility.ParseHex(ch.TheCharacter);
+					n = Utility.ParseHex(sc.TheCharacter);
 					if (n == -1 || n > Utility.ParseHex("7F")) n = 0;
 					break;
 				default:

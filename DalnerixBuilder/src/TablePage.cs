@@ -18,8 +18,8 @@ namespace Dalnerix.Builder
 		{
 			InitializeComponent();
 
-			// Reset the table before reading its Results, so the box starts from the table's
-			// cleared state.
+			// Reset the table before reading its Results, so the box starts with the table's
+			// default character, CR.
 			table.Reset();
 			Type = ResultsType.Regex;
 
