@@ -43,7 +43,10 @@ namespace RegDecoder
 			}
 		}
 
-		/// <summary>Defines a capturing group (name null for a numbered one); gives its number.</summary>
+		/// <summary>
+		/// Defines a capturing group (name null for a numbered one); gives the number of a numbered
+		/// one, else 0 for a named one and -1 for an explicitly numbered one.
+		/// </summary>
 		internal static int Register(CharBuffer b, string name)
 		{
 			if (name != null && CharBuffer.IsDigit(name[0]))

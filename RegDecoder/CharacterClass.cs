@@ -42,11 +42,12 @@ namespace RegDecoder
 				{
 					contents = b.From(cs);
 					b.Index += 2;
-					bool n;
-					string inner, sub;
-					string fault = Scan(b, out n, out inner, out sub);
+					bool innerNegated;
+					string inner, innerSubtracted;
+					string fault = Scan(b, out innerNegated, out inner, out innerSubtracted);
 					error = error ?? fault;
-					subtracted = (n ? "^" : "") + inner + (sub != null ? "-[" + sub + "]" : "");
+					subtracted = (innerNegated ? "^" : "") + inner
+						+ (innerSubtracted != null ? "-[" + innerSubtracted + "]" : "");
 					if (b.Current != ']' && !b.AtEnd)
 					{
 						error = error ?? "a subtraction must be the last element in a character class";

@@ -19,12 +19,12 @@ namespace RegDecoder
 			b.Index += 3;
 			int p = b.Index;
 			string name = b.ScanName();
-			bool number = name.Length > 0 && CharBuffer.IsDigit(name[0]);
+			bool isNumber = name.Length > 0 && CharBuffer.IsDigit(name[0]);
 			if (name.Length > 0 && b.Current == ')')
 			{
 				// A name that is no group makes an expression condition, as .NET does; a number must be a group.
 				bool? found = Backreference.Lookup(b, name);
-				if (found != false || number)
+				if (found != false || isNumber)
 				{
 					Name = name;
 					b.Index++;
@@ -34,7 +34,7 @@ namespace RegDecoder
 						Warning = Backreference.Pending;
 				}
 			}
-			else if (number)
+			else if (isNumber)
 				Error = "malformed (?(" + name + ") reference";
 			if (Name == null)
 				ReadCondition(b, p);

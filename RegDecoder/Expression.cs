@@ -79,7 +79,7 @@ namespace RegDecoder
 			switch (c)
 			{
 				case '(':
-					return b.IsNext("(?(") ? new Conditional(b) : (Element)new Group(b);
+					return b.IsNext("(?(") ? new Conditional(b) : new Group(b);
 				case '[':
 					return new CharacterClass(b);
 				case '\\':
@@ -97,7 +97,7 @@ namespace RegDecoder
 			}
 			if (Element.IsQuantifierAt(b, s))
 			{
-				Element last = seq.FindLast(e => !(e is WhiteSpace || e is Comment || e is Group && ((Group)e).Type == GroupType.Comment));
+				Element last = seq.FindLast(e => !(e is WhiteSpace || e is Comment || e is Group g && g.Type == GroupType.Comment));
 				Character q = new Character(b, s, c, null, false);
 				q.ReadQuantifier(b);
 				q.Error = last != null && last.RepeatType != Repeat.Once ? "nested quantifier" : "quantifier following nothing";
