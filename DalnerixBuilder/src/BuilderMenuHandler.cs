@@ -67,7 +67,7 @@ namespace Dalnerix.Builder
 		public void Edit (Element element)
 		{
 			Mode = EditMode.Edit;
-			int badCharIndex = 0;		
+			int charCode = 0;		
 			element = element.GetBaseElement();
 			// The element is dispatched by type name, so renaming an element class sends it to the
 			// default branch.
@@ -137,12 +137,12 @@ namespace Dalnerix.Builder
 						case CharType.hexAnyChar :
 						case CharType.octAnyChar :
 							if (spec.CharacterType == CharType.octAnyChar)
-								badCharIndex = Utility.ParseOctal(spec.TheCharacter);
+								charCode = Utility.ParseOctal(spec.TheCharacter);
 							else
-								badCharIndex = Utility.ParseHex(spec.TheCharacter);
+								charCode = Utility.ParseHex(spec.TheCharacter);
 							// Codes up to 127 are edited in the table. Higher codes go to the
 							// special-character tab.
-							if (badCharIndex <= 127)
+							if (charCode <= 127)
 							{
 								table.Set(element);
 								ShowInsertForm(table);
